@@ -25,7 +25,7 @@ namespace ALRINO.Scheduler
             string dir = Assembly.GetCallingAssembly().Location;
             int i = dir.LastIndexOf("\\SchedulerConfig\\bin\\");
             if (i == -1)
-                i = dir.LastIndexOf('\\');
+                i = dir.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             dir = dir.Remove(i, dir.Length - i);
 
             P = new Xml(dir + "\\Scheduler.exe.xml");
