@@ -65,6 +65,8 @@ namespace ALRINO.Scheduler
 	// This constant must be incremented.
 
 		private const float REQ_VERSION		= (float)1.8;
+		// The key whose InstallPath value the engine writes and ConnectNoConstraints reads.
+		public const	string RegistryKey		= @"Software\Telvetia\ACP Scheduler";
 		public const	int RETRY_COUNT			= 10;
 		public const	int RETRY_DELAY			= 500;
 		
@@ -134,7 +136,7 @@ namespace ALRINO.Scheduler
 		{	// Open the database using the constraint parameters defined in the registry
 			// The install path is read from HKLM. A missing key or an empty value means the engine
 			// has not set up the database yet.
-			using (RegistryKey AppKey = Registry.LocalMachine.OpenSubKey(@"Software\Telvetia\ACP Scheduler"))
+			using (RegistryKey AppKey = Registry.LocalMachine.OpenSubKey(RegistryKey))
 			{
 				if ((AppKey == null) || (m_DatabasePath = (string) AppKey.GetValue("InstallPath", "")) == "")
 				{
@@ -934,8 +936,8 @@ namespace ALRINO.Scheduler
 		} // MarkAllPlansPending
 
 		public int MarkUncompletedPlansPending()
-		{	// Use this to mark all plans with StatusID > 0 and StatusID < 2 or 
-			// StatusID > 2 and StatusID < 5 pending
+		{	// Use this to mark all plans that are neither pending, completed nor disabled
+			// (Deferred, Running, Failed) pending
 			m_CMD.CommandType = CommandType.StoredProcedure;
 			m_CMD.CommandText =	"SetUncompletedPlansPending";
 			int Cnt = SafeExecuteNonQuery(m_CMD);
