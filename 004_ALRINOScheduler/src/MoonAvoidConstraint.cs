@@ -44,13 +44,13 @@ namespace ALRINO.Scheduler
         {
             m_FailureReason = "";
             // No distance configured means the constraint is switched off and every target passes.
-            if (m_Param[0] == null) return ConstraintResult.Pass;
+            if (m_Param[0] == null) return ConstraintResult.Allow;
 
             if (m_Param[1] == null)
             {
                 m_FailureReason = "Missing width value.";
-                m_Host.Log("[" + m_Name + "] " + m_FailureReason, LogLevel.Normal);
-                return ConstraintResult.Error;
+                m_Host.Log("[" + m_Name + "] " + m_FailureReason, LogLevel.Brief);
+                return ConstraintResult.Fail;
             }
 
             double distance = m_Host.MoonDistance(m_RA, m_Dec);
@@ -66,11 +66,11 @@ namespace ALRINO.Scheduler
 
             if (distance >= limitDistance)
             {
-                return ConstraintResult.Pass;
+                return ConstraintResult.Allow;
             }
             else
             {
-                return ConstraintResult.Fail;
+                return ConstraintResult.Veto;
             }
         }
 

@@ -73,12 +73,12 @@ namespace ALRINO.Scheduler {
       
         /// <summary>
         /// Check whether this constraint holds for the host's current sky
-        /// condition.  Returns Good if no condition is specified or the host
-        /// sky condition code is at least the specified code, otherwise Backoff.
+        /// condition.  Returns Allow if no condition is specified or the host
+        /// sky condition code is at least the specified code, otherwise Veto.
         /// </summary>
         public ConstraintResult Allowable() {
             // Cleared on every call so a reason from an earlier evaluation never leaks into this
-            // one; this code never sets it to anything non-empty, even on Backoff.
+            // one; this code never sets it to anything non-empty, even on Veto.
             m_FailureReason = "";
             // Default estimate when the constraint does not apply or already holds: 12 hours after
             // the evaluation time set through UTC. For example, UTC 20:00 gives 08:00 the next
@@ -87,18 +87,18 @@ namespace ALRINO.Scheduler {
             // Param must be set and non-empty before Allowable is called, or indexing element 0
             // throws. A null first parameter means no condition was requested, so scheduling is
             // always allowed.
-            if (m_Param[0]==null) return ConstraintResult.Good;
+            if (m_Param[0]==null) return ConstraintResult.Allow;
             // Requires Host to have been set first; the host's sky condition is compared as its
             // integer code.
             int cond = (int)m_Host.SkyCondition;
             // A host code equal to or above the required code passes. Convert.ToInt32 throws if
             // the parameter is not numeric text or a convertible number.
             if (cond>=Convert.ToInt32(m_Param[0])) return 
-                ConstraintResult.Good;
+                ConstraintResult.Allow;
             // Sky condition not met, try again in an hour.
             m_EstimatedTime = m_UTC.AddHours(1);
             // The estimate is now one hour after UTC, for example 20:00 becomes 21:00.
-            return ConstraintResult.Backoff;
+            return ConstraintResult.Veto;
         }
         /// <summary>
         /// Returns the time at which the constraint could become true.  If 

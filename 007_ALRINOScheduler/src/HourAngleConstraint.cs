@@ -174,7 +174,7 @@ namespace ALRINO.Scheduler
             // unset.
             if (m_Param[0] == null && m_Param[1] == null)
             {
-                return ConstraintResult.CONSTRAIN_GO;			// No limits specified! Give the green light
+                return ConstraintResult.Allow;			// No limits specified! Give the green light
             }
 
             // Hour angle is LST minus RA, in hours; e.g. LST 1.0 and RA 23.0 give -22.0, which
@@ -209,8 +209,8 @@ namespace ALRINO.Scheduler
             if (l_haWest <= l_haEast)
             {
                 m_FailureReason = "Range error: West HA is less than east HA.";
-                m_Host.Log("[" + m_Name + "] " + m_FailureReason, LogLevel.ERROR);
-                return ConstraintResult.CONSTRAIN_ERROR;
+                m_Host.Log("[" + m_Name + "] " + m_FailureReason, LogLevel.Brief);
+                return ConstraintResult.Fail;
             }
 
             //	Run the test as to whether we are OK to GO or need to WAIT
@@ -220,7 +220,7 @@ namespace ALRINO.Scheduler
                 // Solar hours until the hour angle advances by rangeHourAngle sidereal hours; 2.0
                 // sidereal hours gives about 1.9945 solar hours from m_UTC.
                 m_EstimatedTime = m_UTC.AddHours(rangeHourAngle * SIDRATE);	// Constraint will pass HA less SIDRATE hours from now
-                return ConstraintResult.CONSTRAIN_GO;
+                return ConstraintResult.Allow;
             }
             else
             {
@@ -228,7 +228,7 @@ namespace ALRINO.Scheduler
                 // through 24 to the next crossing.
                 double rangeHourAngle = Convert.ToDouble(this.Range24(l_haEast - ha));
                 m_EstimatedTime = m_UTC.AddHours(rangeHourAngle * SIDRATE);	// Constraint will pass HA less SIDRATE hours from now
-                return ConstraintResult.CONSTRAIN_WAIT;
+                return ConstraintResult.Veto;
             }
         }
 

@@ -140,7 +140,7 @@ namespace ALRINO.Scheduler {
 		/// <summary>
 		/// If this constraint indicates this is a valid target
 		/// </summary>
-		/// <returns>YES if valid, NO otherwise</returns>
+		/// <returns>Allow if valid, Veto otherwise</returns>
 		public ConstraintResult Allowable() {
 			// The fallback is set before any early return, so EstimatedTime always moves to twelve
 			// hours past the UTC under test, even when the constraint is switched off.
@@ -149,10 +149,10 @@ namespace ALRINO.Scheduler {
 			// Only a null first parameter is checked; a parameter of false still applies the moon
 			// test. An empty or unset array throws here.
 			if( m_Param[0] == null ) {
-				return ConstraintResult.YES; // Always say YES if NULL
+				return ConstraintResult.Allow; // Always allow if NULL
 			}
 
-			// The answer is YES only while the Moon is down, so the next change is moonrise; while
+			// The answer is Allow only while the Moon is down, so the next change is moonrise; while
 			// it is up, the next change is moonset.
 			if( m_Host.IsMoonDown == true ) {
 				// Moon is Down
@@ -165,7 +165,7 @@ namespace ALRINO.Scheduler {
 					// back to twelve hours ahead.
 					m_EstimatedTime = m_UTC.AddHours( 12 );
 				}
-				return ConstraintResult.YES;
+				return ConstraintResult.Allow;
 			} else {
 				// Moon is up
 				try {
@@ -173,7 +173,7 @@ namespace ALRINO.Scheduler {
 				} catch( NeverSetException ) {
 					m_EstimatedTime = m_UTC.AddHours( 12 );
 				}				
-				return ConstraintResult.NO;
+				return ConstraintResult.Veto;
 			}
 		}
 

@@ -1,5 +1,5 @@
 using System;
-using ALRINO.ConstraintInterface;
+using ALRINO.Scheduler;
 
 namespace ALRINO.Scheduler
 {
@@ -123,11 +123,11 @@ namespace ALRINO.Scheduler
 		public ConstraintResult Allowable()
 		{
 			m_FailureReason = "";
-			// Default set first so every return path, including the unconstrained one, leaves a
+			// Default set first so every return path, including the allowed one, leaves a
 			// time 12 hours past UTC.
 			m_EstimatedTime = m_UTC.AddHours(12);
 			if (m_Param[0] == null)
-				return ConstraintResult.Unconstrained;
+				return ConstraintResult.Allow;
 
 			// Param[0] must hold a boxed int: this unboxing cast throws InvalidCastException for a
 			// long or double, and an empty array throws before the null check above.
@@ -151,31 +151,31 @@ namespace ALRINO.Scheduler
 				{
 					//should never get here
 					m_FailureReason = "Target will never rise above specified elevation";
-					m_Host.Log("["+m_Name+"] (should never happen!) "+m_FailureReason,LogLevel.Severe);
-					return ConstraintResult.Failed;
+					m_Host.Log("["+m_Name+"] (should never happen!) "+m_FailureReason,LogLevel.Brief);
+					return ConstraintResult.Fail;
 				}
-				return ConstraintResult.Unconstrained;
+				return ConstraintResult.Allow;
 			}
 			//else not above elevation now
 			try
 			{
-				// Below the limit, EstimatedTime becomes the rise time and Constrained tells the
+				// Below the limit, EstimatedTime becomes the rise time and Veto tells the
 				// host to wait until then.
 				m_EstimatedTime = m_Host.RiseTime(m_RA,m_Dec,elevation);
 			}
 			catch (NeverRiseException)
 			{
 				m_FailureReason = "Target will never rise above specified elevation";
-				m_Host.Log("["+m_Name+"] "+m_FailureReason,LogLevel.Severe);
-				return ConstraintResult.Failed;
+				m_Host.Log("["+m_Name+"] "+m_FailureReason,LogLevel.Brief);
+				return ConstraintResult.Fail;
 			}
 			catch (NeverSetException)
 			{
 				m_EstimatedTime = m_UTC.AddHours(12);
-				m_Host.Log("["+m_Name+"] (should never happen!) got NeverSetException!",LogLevel.Severe);
-				return ConstraintResult.Unconstrained;
+				m_Host.Log("["+m_Name+"] (should never happen!) got NeverSetException!",LogLevel.Brief);
+				return ConstraintResult.Allow;
 			}
-			return ConstraintResult.Constrained;
+			return ConstraintResult.Veto;
 		}
 
 		public System.DateTime EstimatedTime
