@@ -182,9 +182,8 @@ namespace ALRINO.Tests
 		[Fact]
 		public void EachParamSpecBecomesATable()
 		{
-			IConstraintPlugIn[] all = { new HorizonConstraint(), new MoonAvoidConstraint(), new HourAngleConstraint(),
-				new SkyConditionConstraint(), new MoonDownConstraint(), new AirMassConstraint(), new AirmassRangeConstraint(), new TimeRangeConstraint() };
-			Database db = TestInstall.Connect(Array.ConvertAll(all, p => p.Name + ":" + p.ParamSpec));
+			IConstraintPlugIn[] all = RtmlImportTests.PlugIns;
+			Database db = RtmlImportTests.ConnectWithPlugIns();
 			string[] types = { "Integer", "Integer,Integer", "Decimal,Decimal", "Sky", "True/False", "Decimal", "Decimal,Decimal", "Decimal,Decimal" };
 			for (int i = 0; i < all.Length; i++)
 			{

@@ -88,7 +88,10 @@ namespace ALRINO.RTML23
 				}
 
 				if ( rtml.Request == null )
+				{
+					m_DB.CommitTransaction();
 					return;
+				}
 
 				User u;
 				Project p;
