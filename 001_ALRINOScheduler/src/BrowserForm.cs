@@ -362,7 +362,7 @@ namespace ALRINO.Scheduler {
             ChannelServices.RegisterChannel(m_Channel, false);
 
             try {
-                m_ISchedulerRemote = (ISchedulerRemote)Activator.GetObject(typeof(ISchedulerRemote), "ipc://ACPSchedulerIpc/SchedulerRemote");
+                m_ISchedulerRemote = (ISchedulerRemote)Activator.GetObject(typeof(ISchedulerRemote), SchedulerRemoteAddress.Url);
                 var clockProbe = m_ISchedulerRemote.ClockUtcNow;
 
                 m_SchedulerRemoteSponsor = new RemoteSponsor();

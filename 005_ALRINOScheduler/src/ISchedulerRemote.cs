@@ -1,5 +1,5 @@
 using System;
-using Database;
+using ChangeEventArgs = ALRINO.Scheduler.Database.ChangeEventArgs;
 using System.Windows.Forms;
 using ALRINO;
 
@@ -9,6 +9,14 @@ namespace ALRINO.Scheduler
     /// Signature of the change event that remote subscribers attach to.
     /// </summary>
     public delegate void DatabaseChangeEventHandler(object sender, ChangeEventArgs e);
+
+    /// <summary>
+    /// The IPC address at which the scheduler serves ISchedulerRemote.
+    /// </summary>
+    public static class SchedulerRemoteAddress
+    {
+        public const string Url = "ipc://ACPSchedulerIpc/SchedulerRemote";
+    }
 
     /// <summary>
     /// Contract the scheduler service exposes to remote clients; every member runs on the server

@@ -1,5 +1,5 @@
 using System;
-using Database;
+using ChangeEventArgs = ALRINO.Scheduler.Database.ChangeEventArgs;
 
 namespace ALRINO.Scheduler
 {

@@ -60,7 +60,7 @@ namespace ALRINO.Scheduler
             try
             {
                 c_App = (ISchedulerRemote)Activator.GetObject(
-                    typeof(ISchedulerRemote), "ipc://ACPSchedulerIpc/SchedulerRemote");
+                    typeof(ISchedulerRemote), SchedulerRemoteAddress.Url);
                 // GetObject only builds a proxy, so this property read is the first real call. It
                 // makes a missing scheduler fail here.
                 DateTime now = c_App.ClockUtcNow;
