@@ -689,7 +689,7 @@ namespace ALRINO.Scheduler
                     // already due. For example, clock 12:00 gives Earliest 11:00 and Latest 13:00.
                     plan.Earliest = c_App.ClockUtcNow.AddHours(-1.0);
                     plan.Latest = plan.Earliest.AddHours(2.0);
-                    plan.Status = Plan.StatusValue.Waiting;
+                    plan.Status = Plan.StatusValue.Pending;
                     plan.Update(true);
 
                     // tag the target coordinates on the observations
@@ -702,14 +702,14 @@ namespace ALRINO.Scheduler
                         o.Description = "Msg IVORN: " + (vo.IVORN.Length > 240 ? vo.IVORN.Substring(0, 240) + "..." : vo.IVORN);
                         GetTargetCoordinates(vo, o);
 
-                        o.Status = Observation.StatusValue.Waiting;
+                        o.Status = Observation.StatusValue.Pending;
 
                         o.Update(true);
 
                         // set status of each image (we don't do this in SetStatus(), which is how Plan class handles it)
                         foreach (Image i in o.Images)
                         {
-                            i.Status = Image.StatusValue.Waiting;
+                            i.Status = Image.StatusValue.Pending;
                             i.UpdateStatus();
                         }
                     }

@@ -53,7 +53,7 @@ namespace ALRINO.Scheduler
 			// if not there (for test builds, etc.) then look for last folder
 			if (i == -1) {
 				// Falls back to the last separator, which strips just the executable name.
-				i = m_AppPath.LastIndexOf('\\');
+				i = m_AppPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 			}
 
 			// Cuts the path at the index found, so it keeps only the folder above VOReceiver\bin,
