@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Text.RegularExpressions;
 
-using Umbrae.DateTimeSlicker;
 
 using ALRINO;
 using ALRINO.Scheduler;

@@ -8,7 +8,6 @@ using System.Xml;
 
 using ALRINO;
 
-using Umbrae.DateTimeSlicker;
 
 namespace ALRINO.Scheduler
 {
@@ -343,7 +342,7 @@ namespace ALRINO.Scheduler
 					{
 						mnuAddNewObservation.Enabled = true;
 						mnuAddNewObservation.Text = "Add new Observation";
-						if( ps == Plan.StatusValue.Interrupted )
+						if( ps == Plan.StatusValue.Deferred )
 						{
 							// Remote process just interrupted, wait and see how this plan completes
 							mnuDisablePlan.Enabled = false;

@@ -76,7 +76,7 @@ namespace ALRINO.Scheduler
 		    chkBestEfforts.Enabled = ((cp.ObservationCount > 1) || (cp.FirstObservationSetCount > 1));
 		    // An edit to a running plan, or to anything under one, shows a warning balloon and
 		    // keeps Save disabled.
-		    if (canSave && (cp.Status == Plan.StatusValue.running))
+		    if (canSave && (cp.Status == Plan.StatusValue.Running))
 		    {
 			ShowBalloon(btnSavePlan, "Can't change running Plan", "Schedule Database", SystemIcons.Warning);
 			btnSavePlan.Enabled = false;
@@ -129,7 +129,7 @@ namespace ALRINO.Scheduler
 			}
 		    }
 
-		    if (canSave && (cp.Plan.Status == Plan.StatusValue.running))
+		    if (canSave && (cp.Plan.Status == Plan.StatusValue.Running))
 		    {
 			ShowBalloon(btnSaveObs, "Can't change Observation in running Plan", "Schedule Database", SystemIcons.Warning);
 			btnSaveObs.Enabled = false;
@@ -140,7 +140,7 @@ namespace ALRINO.Scheduler
 		break;
 		
 		case(4):        // images
-		    if (canSave && ((Image)(tvDB as TreeView).SelectedNode.Tag).Observation.Plan.Status == Plan.StatusValue.running)
+		    if (canSave && ((Image)(tvDB as TreeView).SelectedNode.Tag).Observation.Plan.Status == Plan.StatusValue.Running)
 		    {
 			ShowBalloon(btnSaveImage, "Can't change ImageSet in running Plan", "Schedule Database", SystemIcons.Warning);
 			btnSaveImage.Enabled = false;
@@ -217,10 +217,10 @@ namespace ALRINO.Scheduler
 				    	    
 	    	switch (ceArgs.ChangeType)
 	    	{
-		    case (Database.ChangeTypeValue.none):
+		    case (Database.ChangeTypeValue.Addition):
 			break;
 
-		    case (Database.ChangeTypeValue.del):
+		    case (Database.ChangeTypeValue.Deletion):
 			sn = TreeFindEventNode(ceArgs);
 			if (sn == null)
 			    break;
@@ -231,30 +231,30 @@ namespace ALRINO.Scheduler
 			forceRedraw = true;
 			break;
 
-		    case (Database.ChangeTypeValue.chg):
+		    case (Database.ChangeTypeValue.Modification):
 		    	sn = TreeFindEventNode(ceArgs);
 			if (sn == null)
 			    break;
 			switch (ceArgs.ObjectType)
 			{
-			    case (Database.ObjectTypeValue.project):
+			    case (Database.ObjectTypeValue.Project):
 				Project gProject = (Project)sn.Tag;
 				gProject.Refresh();
 				forceRedraw = true;
 				break;
-			    case (Database.ObjectTypeValue.plan):
+			    case (Database.ObjectTypeValue.Plan):
 				Plan gPlan = (Plan)sn.Tag;
 				gPlan.Refresh();
 				SetPlanIcon(sn);
 				forceRedraw = true;
 				break;
-			    case (Database.ObjectTypeValue.observation):
+			    case (Database.ObjectTypeValue.Observation):
 				Observation gObs = (Observation)sn.Tag;
 				gObs.Refresh();
 				SetObservationIcon(sn);
 				forceRedraw = true;
 				break;
-			    case (Database.ObjectTypeValue.image):
+			    case (Database.ObjectTypeValue.Image):
 				Image gImage = (Image)sn.Tag;
 				gImage.Refresh();
 				SetImageIcon(sn);

@@ -7,7 +7,6 @@ using Project = ALRINO.Scheduler.Project;
 using Plan = ALRINO.Scheduler.Plan;
 using Observation = ALRINO.Scheduler.Observation;
 using Image = ALRINO.Scheduler.Image;
-using RTML3 = RTML.RTML;
 using System.Drawing;
 using System.Collections;
 using System.Xml;
@@ -16,6 +15,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using ALRINO;
 using ALRINO.Decoding;
+using License = ALRINO.Decoding.License;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
 using System.Runtime.Remoting;
@@ -273,7 +273,7 @@ namespace ALRINO.Scheduler {
             // Set the installPath to parent of Browser\bin
             m_AppPath = System.Reflection.Assembly.GetEntryAssembly().Location;
             int dirPos = m_AppPath.LastIndexOf(@"\Browser\bin\");
-            if (dirPos == -1) dirPos = m_AppPath.LastIndexOf('\\');
+            if (dirPos == -1) dirPos = m_AppPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 
             m_AppPath = m_AppPath.Remove(dirPos, m_AppPath.Length - dirPos);
             m_Profile = new ALRINO.Profile.Xml(m_AppPath + @"\Scheduler.exe.xml");
@@ -591,19 +591,19 @@ namespace ALRINO.Scheduler {
 		/// </summary>
 		private void SetPlanIcon(TreeNode N) {
 			switch (((Plan)N.Tag).Status) {
-				case Plan.StatusValue.Unscheduled:
+				case Plan.StatusValue.Pending:
 					N.ImageIndex = N.SelectedImageIndex = 1;
 					break;
-				case Plan.StatusValue.Active:
+				case Plan.StatusValue.Running:
 					N.ImageIndex = N.SelectedImageIndex = 2;
 					break;
 				case Plan.StatusValue.Completed:
 					N.ImageIndex = N.SelectedImageIndex = 0;
 					break;
-				case Plan.StatusValue.Aborted:
+				case Plan.StatusValue.Failed:
 					N.ImageIndex = N.SelectedImageIndex = 3;
 					break;
-				case Plan.StatusValue.Cancelled:
+				case Plan.StatusValue.Deferred:
 					N.ImageIndex = N.SelectedImageIndex = 4;
 					break;
 				case Plan.StatusValue.Disabled:
@@ -614,19 +614,19 @@ namespace ALRINO.Scheduler {
 
         private void SetObservationIcon(TreeNode N) {
 			switch (((Observation)N.Tag).Status) {
-				case Observation.StatusValue.Unscheduled:
+				case Observation.StatusValue.Pending:
 					N.ImageIndex = N.SelectedImageIndex = 1;
 					break;
 				case Observation.StatusValue.Completed:
 					N.ImageIndex = N.SelectedImageIndex = 0;
 					break;
-				case Observation.StatusValue.Aborted:
+				case Observation.StatusValue.Failed:
 					N.ImageIndex = N.SelectedImageIndex = 3;
 					break;
-				case Observation.StatusValue.Cancelled:
+				case Observation.StatusValue.Vetoed:
 					N.ImageIndex = N.SelectedImageIndex = 4;
 					break;
-				case Observation.StatusValue.Active:
+				case Observation.StatusValue.Running:
 					N.ImageIndex = N.SelectedImageIndex = 2;
 					break;
 				case Observation.StatusValue.Disabled:
@@ -646,16 +646,16 @@ namespace ALRINO.Scheduler {
 
 		private void SetImageIcon(TreeNode N) {
 			switch (((Image)N.Tag).Status) {
-				case Image.StatusValue.Unscheduled:
+				case Image.StatusValue.Pending:
 					N.ImageIndex = N.SelectedImageIndex = 1;
 					break;
 				case Image.StatusValue.Completed:
 					N.ImageIndex = N.SelectedImageIndex = 0;
 					break;
-				case Image.StatusValue.Aborted:
+				case Image.StatusValue.Failed:
 					N.ImageIndex = N.SelectedImageIndex = 3;
 					break;
-				case Image.StatusValue.Exposing:
+				case Image.StatusValue.Running:
 					N.ImageIndex = N.SelectedImageIndex = 4;
 					break;
 				case Image.StatusValue.Disabled:
