@@ -34,6 +34,7 @@ namespace ALRINO.Tests
 		public void Log(string message) { }
 		public float GetHorizon(double az) { return 10; }
 		public void SendEmail(string subj, string msg) { }
+		public void Raise(Database.ChangeEventArgs e) { if (OnDatabaseChange != null) OnDatabaseChange(this, e); }
 	}
 
 	public class ReceiverTests

@@ -514,6 +514,7 @@ namespace ALRINO.Scheduler
 			this.btnSaveProject.Text = "Save";
 			this.btnSaveProject.Location = new System.Drawing.Point(460, 320);
 			this.btnSaveProject.Size = new System.Drawing.Size(90, 26);
+			this.btnSaveProject.Enabled = false;
 			this.btnSaveProject.Click += new System.EventHandler(this.btnSaveProject_Click);
 			// lblPlanDesc
 			this.lblPlanDesc.Name = "lblPlanDesc";
@@ -616,6 +617,7 @@ namespace ALRINO.Scheduler
 			this.btnSavePlan.Text = "Save";
 			this.btnSavePlan.Location = new System.Drawing.Point(460, 370);
 			this.btnSavePlan.Size = new System.Drawing.Size(90, 26);
+			this.btnSavePlan.Enabled = false;
 			this.btnSavePlan.Click += new System.EventHandler(this.btnSavePlan_Click);
 			// lblObsDesc
 			this.lblObsDesc.Name = "lblObsDesc";
@@ -829,6 +831,7 @@ namespace ALRINO.Scheduler
 			this.btnSaveObs.Text = "Save";
 			this.btnSaveObs.Location = new System.Drawing.Point(460, 404);
 			this.btnSaveObs.Size = new System.Drawing.Size(90, 26);
+			this.btnSaveObs.Enabled = false;
 			this.btnSaveObs.Click += new System.EventHandler(this.btnSaveObs_Click);
 			// lblImageDesc
 			this.lblImageDesc.Name = "lblImageDesc";
@@ -979,6 +982,7 @@ namespace ALRINO.Scheduler
 			this.btnSaveImage.Text = "Save";
 			this.btnSaveImage.Location = new System.Drawing.Point(460, 340);
 			this.btnSaveImage.Size = new System.Drawing.Size(90, 26);
+			this.btnSaveImage.Enabled = false;
 			this.btnSaveImage.Click += new System.EventHandler(this.btnSaveImage_Click);
 			// label6
 			this.label6.Name = "label6";
@@ -1007,6 +1011,7 @@ namespace ALRINO.Scheduler
 			this.btnSaveUser.Text = "Save";
 			this.btnSaveUser.Location = new System.Drawing.Point(460, 90);
 			this.btnSaveUser.Size = new System.Drawing.Size(90, 26);
+			this.btnSaveUser.Enabled = false;
 			this.btnSaveUser.Click += new System.EventHandler(this.btnSaveUser_Click);
 			this.tabBrowse.Controls.AddRange(new System.Windows.Forms.Control[] { this.tpBrowser, this.tpProject, this.tpPlan, this.tpObservation, this.tpImage, this.tpUser });
 			this.tpBrowser.Controls.AddRange(new System.Windows.Forms.Control[] { this.webBrowser });

@@ -56,16 +56,30 @@ namespace ALRINO.Remoting
 
 		public void Register(MarshalByRefObject obj)
 		{
-			ILease lease = (ILease)RemotingServices.GetLifetimeService(obj);
+			ILease lease = Lease(obj);
 			if (lease != null)		// an object that lives for ever has no lease
 				lease.Register(this);
 		}
 
 		public void Unregister(MarshalByRefObject obj)
 		{
-			ILease lease = (ILease)RemotingServices.GetLifetimeService(obj);
+			ILease lease = Lease(obj);
 			if (lease != null)
 				lease.Unregister(this);
+		}
+
+		private static ILease Lease(MarshalByRefObject obj)
+		{
+			try
+			{
+				return (ILease)RemotingServices.GetLifetimeService(obj);
+			}
+			catch (RemotingException)
+			{
+				// Mono resolves the call against the interface a proxy was made for, which has no
+				// GetLifetimeService: such an object keeps the lifetime its server gave it.
+				return null;
+			}
 		}
 
 		public TimeSpan Renewal(ILease lease)
