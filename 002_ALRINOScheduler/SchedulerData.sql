@@ -133,7 +133,9 @@ INSERT INTO SavedQueries (Name, SQL) VALUES
 ('SetPlanPendingByID', 'UPDATE Plan SET Status = 0, StartTime = NULL, CompletionTime = NULL, FailureReason = '''', DeferralExpires = NULL, Dirty = 1 WHERE ID = ?1;
  UPDATE Observation SET Status = 0, SetsCompleted = 0, StartTime = NULL, CompletionTime = NULL, FailureReason = '''', AcquireNow = 0, Dirty = 1 WHERE PlanID = ?1;
  UPDATE Image_ SET Status = 0, StartTime = NULL, CompletionTime = NULL, FailureReason = '''', Dirty = 1 WHERE ObservationID IN (SELECT ID FROM Observation WHERE PlanID = ?1);'),
-('SetAllPlansPending', 'UPDATE Plan SET Status = 0, Dirty = 1;'),
+('SetAllPlansPending', 'UPDATE Plan SET Status = 0, StartTime = NULL, CompletionTime = NULL, FailureReason = '''', DeferralExpires = NULL, Dirty = 1;
+ UPDATE Observation SET Status = 0, SetsCompleted = 0, StartTime = NULL, CompletionTime = NULL, FailureReason = '''', AcquireNow = 0, Dirty = 1;
+ UPDATE Image_ SET Status = 0, StartTime = NULL, CompletionTime = NULL, FailureReason = '''', Dirty = 1;'),
 ('SetUncompletedPlansPending', 'UPDATE Plan SET Status = 0, Dirty = 1 WHERE Status IN (1, 2, 4);'),
 ('SetDeferredPlansPending', 'UPDATE Plan SET Status = 0, DeferralExpires = NULL, Dirty = 1 WHERE Status = 1 AND (DeferralExpires IS NULL OR DeferralExpires <= ?1);'),
 ('DeleteCompletedPlans', 'DELETE FROM Plan WHERE Status = 3;'),

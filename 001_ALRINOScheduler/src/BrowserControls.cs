@@ -179,12 +179,6 @@ namespace ALRINO.Scheduler
 				TabPageMouseDown(page, e);
 		}
 
-		internal void OnHeaderMouseUp(TabPage page, MouseEventArgs e)
-		{
-			if (e.Button == MouseButtons.Right && ContextMenu != null)
-				ContextMenu.Show(page, new Point(e.X, e.Y));
-		}
-
 		internal bool OnLabelEdited(TabPage page, string label)
 		{
 			LabelEditEventArgs e = new LabelEditEventArgs(page.Index, label);
@@ -278,7 +272,6 @@ namespace ALRINO.Scheduler
 			m_Header.BackColor = SystemColors.ControlDark;
 			m_Header.ForeColor = SystemColors.ControlLightLight;
 			m_Header.MouseDown += delegate(object s, MouseEventArgs e) { Owner.OnHeaderMouseDown(this, e); };
-			m_Header.MouseUp += delegate(object s, MouseEventArgs e) { Owner.OnHeaderMouseUp(this, e); };
 			m_Content.Dock = DockStyle.Fill;
 			Controls.Add(m_Content);
 			Controls.Add(m_Header);
