@@ -212,6 +212,7 @@ namespace ALRINO.Scheduler
 			this.mnuImportRTML.Click += new System.EventHandler(this.mnuImportRTML_Click);
 			this.mnuTest.Index = 1;
 			this.mnuTest.Text = "Import &Observing Plan...";
+			this.mnuTest.Click += new System.EventHandler(this.mnuTest_Click);
 			this.menuItem2.Index = 2;
 			this.menuItem2.Text = "-";
 			this.mnuImportDatabase.Index = 3;
