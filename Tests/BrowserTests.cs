@@ -298,7 +298,11 @@ namespace ALRINO.Tests
 				b.Select(prj.Nodes[0]);
 				b.Click("mnuResubmit_Click");
 				Assert.Equal(Plan.StatusValue.Pending, db.Plan(p1.ID).Status);
-
+				b.Select(prj.Nodes[0]);
+				b.Click("mnuDisablePlan_Click");
+				b.Answers.Enqueue("Yes");
+				b.Click("mnuResubmitAll_Click");					// everything back to pending
+				Assert.Equal(Plan.StatusValue.Pending, db.Plan(p1.ID).Status);
 				b.Select(prj);
 				b.Click("mnuDisableProject_Click");
 				Assert.True(db.Project(((Project)prj.Tag).ID).Disabled);
@@ -375,6 +379,20 @@ namespace ALRINO.Tests
 				Assert.Equal("Survey", p.Name);
 				Assert.Equal(3, p.Plans.Count);
 				Assert.Equal("New Observer", b.Panel.TabPages[1].Text);
+			}
+		}
+
+		[Fact]
+		public void RtmlImportAddsItsObserverTab()
+		{
+			using (Browser b = new Browser())
+			{
+				b.Answers.Enqueue(Path.Combine(TestInstall.Here, "Data", "Import.rtml"));
+				b.Answers.Enqueue("Open");
+				b.Click("mnuImportRTML_Click");
+				Assert.Equal("Alice", b.Panel.TabPages[1].Text);
+				b.SelectObserver(1);
+				Assert.Equal(new[] { "SurveyOne", DateTime.UtcNow.ToString("yyyy-MM-dd") + " UTC" }, b.Tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
 			}
 		}
 
