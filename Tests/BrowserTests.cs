@@ -316,7 +316,7 @@ namespace ALRINO.Tests
 				b.Select(prj);
 				b.Click("mnuDelCompleted_Click");
 				Assert.Single(prj.Nodes);
-				Assert.Equal(1, ((Project)prj.Tag).Plans.Count);
+				Assert.Single(((Project)prj.Tag).Plans);
 
 				// delete asks first; an observation goes with its image sets
 				prj.Expand();

@@ -102,32 +102,34 @@ namespace ALRINO.Scheduler
 		}
 	}
 
-	/// <summary>A text box bound to a right ascension in hours, shown and typed as h:m:s.</summary>
-	public class HmsTextBox : TextBox
+	/// <summary>
+	/// A text box bound to a number that it shows and takes as sexagesimal text.
+	/// </summary>
+	public abstract class SexagesimalTextBox : TextBox
 	{
+		protected abstract string Format(double value);
+
 		public override string Text
 		{
 			get { return (base.Text.Trim() == "") ? base.Text : Sexagesimal.Parse(base.Text).ToString(CultureInfo.CurrentCulture); }
 			set
 			{
 				double d;
-				base.Text = double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out d) ? Sexagesimal.FormatHMS(d, 2) : value;
+				base.Text = double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out d) ? Format(d) : value;
 			}
 		}
 	}
 
-	/// <summary>A text box bound to a declination in degrees, shown and typed as d:m:s.</summary>
-	public class DmsTextBox : TextBox
+	/// <summary>A text box bound to a right ascension in hours, shown and typed as h:m:s.</summary>
+	public class HmsTextBox : SexagesimalTextBox
 	{
-		public override string Text
-		{
-			get { return (base.Text.Trim() == "") ? base.Text : Sexagesimal.Parse(base.Text).ToString(CultureInfo.CurrentCulture); }
-			set
-			{
-				double d;
-				base.Text = double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out d) ? Sexagesimal.FormatDMS(d, 1) : value;
-			}
-		}
+		protected override string Format(double value) { return Sexagesimal.FormatHMS(value, 2); }
+	}
+
+	/// <summary>A text box bound to a declination in degrees, shown and typed as d:m:s.</summary>
+	public class DmsTextBox : SexagesimalTextBox
+	{
+		protected override string Format(double value) { return Sexagesimal.FormatDMS(value, 1); }
 	}
 
 	/// <summary>

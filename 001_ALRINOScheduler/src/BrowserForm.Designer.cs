@@ -374,7 +374,6 @@ namespace ALRINO.Scheduler
 			// blockerBar1
 			this.blockerBar1.Name = "blockerBar1";
 			this.blockerBar1.Dock = System.Windows.Forms.DockStyle.Top;
-			this.blockerBar1.Title = "ACP Scheduler";
 			// gpUserPanel
 			this.gpUserPanel.Name = "gpUserPanel";
 			this.gpUserPanel.Dock = System.Windows.Forms.DockStyle.Left;
