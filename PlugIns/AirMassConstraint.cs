@@ -45,22 +45,6 @@ namespace ALRINO.Scheduler
         public double Duration { set { m_Duration = value; } }
         public Object[] Param { set { m_Param = value; } }
 
-        /// <summary>
-        /// The airmass at an altitude in degrees; infinite at or below the horizon.
-        /// </summary>
-        private static double AirmassAt(double alt)
-        {
-            return (alt > 0) ? 1.0 / Math.Sin(alt * Math.PI / 180.0) : double.PositiveInfinity;
-        }
-
-        /// <summary>
-        /// The altitude in degrees at which the airmass equals the given value (at least 1).
-        /// </summary>
-        private static double AltitudeFor(double airmass)
-        {
-            return Math.Asin(1.0 / airmass) * 180.0 / Math.PI;
-        }
-
         public ConstraintResult Allowable()
         {
             m_FailureReason = "";
@@ -74,8 +58,8 @@ namespace ALRINO.Scheduler
                 m_Host.Log("[" + m_Name + "] " + m_FailureReason, LogLevel.Brief);
                 return ConstraintResult.Fail;
             }
-            double altLimit = AltitudeFor(limit);
-            double airmass = AirmassAt(m_Alt);
+            double altLimit = Airmass.AltitudeFor(limit);
+            double airmass = Airmass.At(m_Alt);
             if (airmass <= limit)
             {
                 // allowed until the target sinks to the limit's altitude

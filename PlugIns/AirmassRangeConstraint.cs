@@ -45,16 +45,6 @@ namespace ALRINO.Scheduler
         public double Duration { set { m_Duration = value; } }
         public Object[] Param { set { m_Param = value; } }
 
-        // The airmass at an altitude in degrees, and the altitude of an airmass (as AirMass does).
-        private static double AirmassAt(double alt)
-        {
-            return (alt > 0) ? 1.0 / Math.Sin(alt * Math.PI / 180.0) : double.PositiveInfinity;
-        }
-        private static double AltitudeFor(double airmass)
-        {
-            return Math.Asin(1.0 / airmass) * 180.0 / Math.PI;
-        }
-
         public ConstraintResult Allowable()
         {
             m_FailureReason = "";
@@ -77,9 +67,9 @@ namespace ALRINO.Scheduler
             }
             // the lowest altitude allowed is where the airmass is the maximum, the highest where it
             // is the minimum
-            double altLow = AltitudeFor(maximum);
-            double altHigh = (minimum > 1.0) ? AltitudeFor(minimum) : 90.0;
-            double airmass = AirmassAt(m_Alt);
+            double altLow = Airmass.AltitudeFor(maximum);
+            double altHigh = (minimum > 1.0) ? Airmass.AltitudeFor(minimum) : 90.0;
+            double airmass = Airmass.At(m_Alt);
             try
             {
                 if (airmass > maximum)
