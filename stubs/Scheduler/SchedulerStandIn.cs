@@ -168,8 +168,16 @@ namespace ALRINO.StandIn
 				{
 					if (w[0] != "status" || w.Length != 3)
 						throw new ArgumentException("usage: status <plan ID> <Pending|Deferred|Running|Completed|Failed|Disabled>");
-					Plan p = db.Plan(int.Parse(w[1]));
-					p.Status = (Plan.StatusValue)Enum.Parse(typeof(Plan.StatusValue), w[2], true);
+					Plan.StatusValue status = (Plan.StatusValue)Enum.Parse(typeof(Plan.StatusValue), w[2], true);
+					if (!Enum.IsDefined(typeof(Plan.StatusValue), status))
+						throw new ArgumentException("No status " + w[2]);
+					Plan p = null;	// looked up in the list: Database.Plan(int) is left unusable by a missing ID
+					foreach (Plan q in db.Plans())
+						if (q.ID == int.Parse(w[1]))
+							p = q;
+					if (p == null)
+						throw new ArgumentException("No plan " + w[1]);
+					p.Status = status;
 					p.UpdateStatus();
 					Console.WriteLine("Plan " + p.ID + " (" + p.Name + ") is " + p.Status);
 				}
