@@ -9,6 +9,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using ALRINO.Scheduler;
@@ -21,10 +22,11 @@ namespace ALRINO.Tests
 	/// <summary>The scheduler as the receiver sees it, in-process.</summary>
 	class FakeScheduler : MarshalByRefObject, ISchedulerRemote
 	{
-		public bool Observable = true;
+		public bool Observable = true, Dispatcher = true;
 		public int Interrupts;
+		public string Mail = "";
 		public event DatabaseChangeEventHandler OnDatabaseChange;
-		public bool DispatcherEnabled { get { return true; } }
+		public bool DispatcherEnabled { get { return Dispatcher; } }
 		public bool MultiUserLicense { get { return false; } }
 		public DateTime ClockUtcNow { get { return DateTime.UtcNow; } }
 		public bool IsObservable(double RA, double Dec, DateTime UtcDate) { return Observable; }
@@ -33,7 +35,7 @@ namespace ALRINO.Tests
 		public void PopTrayBalloon(string title, string msg, ToolTipIcon icon) { }
 		public void Log(string message) { }
 		public float GetHorizon(double az) { return 10; }
-		public void SendEmail(string subj, string msg) { }
+		public void SendEmail(string subj, string msg) { Mail += msg + "\n"; }
 		public void Raise(Database.ChangeEventArgs e) { if (OnDatabaseChange != null) OnDatabaseChange(this, e); }
 	}
 
@@ -85,13 +87,15 @@ namespace ALRINO.Tests
 		public void ObservableEventBecomesADuePlanAtItsCoordinates()
 		{
 			Database db = RtmlImportTests.ConnectWithPlugIns();
-			FakeScheduler app = new FakeScheduler();
+			FakeScheduler app = new FakeScheduler { Dispatcher = false };
 			R.MainForm f = Receiver(app, db);
+			((R.RcvrConfig)Get(f, "c_Conf")).EnableEmailAlerts = true;
 			DateTime start = DateTime.UtcNow;
 			// the default filter, run by the script host stand-in, names the plan from the IVORN
 			Tick(f, Event("ivo://org.example/gcn#GRB_261214", start.AddMinutes(-5)));
 
 			Assert.Equal(1, app.Interrupts);
+			Assert.Contains("GRB_261214 is observable but the scheduler is disabled!", app.Mail);
 			User u = (User)db.Users()[0];
 			db.CurrentUser = u.ID;
 			Project p = (Project)db.Projects().Cast<Project>().Single();
@@ -164,6 +168,8 @@ namespace ALRINO.Tests
 			R.MainForm f = Receiver(app, db);
 			Tick(f, Event("ivo://x/y#Old", DateTime.UtcNow.AddMinutes(-61)));
 			Assert.Null(Get(f, "c_LastVO"));
+			Tick(f, Regex.Replace(Event("ivo://x/y#Nowhere", DateTime.UtcNow), "<Position2D.*</Position2D>", "", RegexOptions.Singleline));
+			Assert.Null(Get(f, "c_LastVO"));				// no coordinates: discarded
 			Assert.Empty(db.Plans());
 
 			app.Observable = false;

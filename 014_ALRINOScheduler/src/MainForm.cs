@@ -491,6 +491,7 @@ namespace ALRINO.Scheduler
                             runStr += "but it has no coordinate information.";
                             ntiTray.ShowBalloonTip(5000, c_BalloonAlertTitle, runStr, ToolTipIcon.Info);
                             Logger.Log(runStr, LogLevel.Verbose);
+                            c_LastVO = null;
                             tmrAlert.Enabled = true;
                             return;
                         }
@@ -612,8 +613,8 @@ namespace ALRINO.Scheduler
                     string runstr1 = runStr + "is observable but the scheduler is disabled! Will still schedule observations.";
                     ntiTray.ShowBalloonTip(2000, c_BalloonAlertTitle, runstr1, ToolTipIcon.Warning);
                     if (c_Conf.EnableEmailAlerts)
-                        c_App.SendEmail(c_BalloonAlertTitle, runStr);
-                    Logger.Log(runStr, LogLevel.Brief);
+                        c_App.SendEmail(c_BalloonAlertTitle, runstr1);
+                    Logger.Log(runstr1, LogLevel.Brief);
 
                     // delay a little for the balloon alert to show up
                     Thread.Sleep(2000);
