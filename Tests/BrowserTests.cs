@@ -271,6 +271,14 @@ namespace ALRINO.Tests
 					Assert.True(e.Cancel == c.Item3, c.Item1 + " " + c.Item2);
 				}
 
+				// the field's binding handles Validating too, and the check still refuses
+				b.Select(prj.Nodes[0].Nodes[0]);
+				TextBox tfp = b.Get<TextBox>("txtTFP");
+				tfp.Text = "100";
+				System.ComponentModel.CancelEventArgs v = new System.ComponentModel.CancelEventArgs();
+				typeof(Control).GetMethod("OnValidating", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tfp, new object[] { v });
+				Assert.True(v.Cancel);
+
 				// an observer can't be renamed to nothing
 				b.SelectObserver(1);
 				LabelEditEventArgs le = new LabelEditEventArgs(1, "");
@@ -331,11 +339,19 @@ namespace ALRINO.Tests
 				Assert.True(p1.Observations.Count == 0, string.Join(" / ", b.Dialogs));
 				b.Db.Command.CommandText = "SELECT Count(*) FROM Image_;";
 				Assert.Equal(0, (int)b.Db.SafeExecuteScalar(b.Db.Command));
+
+				// File > Delete All Completed Plans: the tree shows what is left
+				p1.Status = Plan.StatusValue.Completed;
+				p1.Update(false);
+				b.Answers.Enqueue("Yes");
+				b.Click("mnuDeleteAllCompleted_Click");
+				prj = b.Tree.Nodes[0];
+				Assert.Empty(prj.Nodes);
+				Assert.Empty(db.Plans());
 				b.Select(prj);
 				b.Answers.Enqueue("Yes");
 				b.Click("mnuDelete_Click");
 				Assert.Empty(b.Tree.Nodes);
-				Assert.Empty(db.Plans());
 			}
 		}
 
@@ -368,6 +384,25 @@ namespace ALRINO.Tests
 				Assert.StartsWith("Database Import", b.Dialogs.Last());
 				Assert.Equal(3, prj.Nodes.Count);
 
+				// a file that is no export is refused at each level; one with no items imports nothing
+				string rtml = Path.Combine(TestInstall.Here, "Data", "Import.rtml"), none = Temp(".xml");
+				File.WriteAllText(none, "<?xml version=\"1.0\"?>\n<SchedulerData version=\"1.80\">\n</SchedulerData>\n");
+				b.Select(prj);
+				b.Answers.Enqueue(rtml); b.Answers.Enqueue("Open"); b.Answers.Enqueue("OK");
+				b.Click("mnuImport_Click");
+				Assert.StartsWith("Database Import", b.Dialogs.Last());
+				b.Select(prj);
+				b.Answers.Enqueue(none); b.Answers.Enqueue("Open");
+				b.Click("mnuImport_Click");
+				Assert.Equal(3, prj.Nodes.Count);
+				b.Answers.Enqueue(rtml); b.Answers.Enqueue("Open"); b.Answers.Enqueue("OK");
+				b.Click("mnuImportProject_Click");
+				Assert.StartsWith("Database Import", b.Dialogs.Last());
+				b.Answers.Enqueue("Yes"); b.Answers.Enqueue(rtml); b.Answers.Enqueue("Open"); b.Answers.Enqueue("OK");
+				b.Click("mnuImportDatabase_Click");
+				Assert.StartsWith("Database Import", b.Dialogs.Last());
+				Assert.Single(b.Tree.Nodes);
+
 				string all = Temp(".xml");
 				b.Answers.Enqueue(all); b.Answers.Enqueue("Save"); b.Answers.Enqueue("OK");
 				b.Click("mnuExportDatabase_Click");
@@ -379,6 +414,14 @@ namespace ALRINO.Tests
 				Assert.Equal("Survey", p.Name);
 				Assert.Equal(3, p.Plans.Count);
 				Assert.Equal("New Observer", b.Panel.TabPages[1].Text);
+
+				// an observer's export is no project export, and no success follows the refusal
+				b.SelectObserver(1);
+				b.Answers.Enqueue(all); b.Answers.Enqueue("Open"); b.Answers.Enqueue("OK"); b.Answers.Enqueue("OK");
+				b.Click("mnuImportProject_Click");
+				Assert.StartsWith("Database Import", b.Dialogs.Last());
+				Assert.Single(b.Answers);
+				Assert.Single(b.Db.Projects());
 			}
 		}
 
@@ -393,6 +436,9 @@ namespace ALRINO.Tests
 				Assert.Equal("Alice", b.Panel.TabPages[1].Text);
 				b.SelectObserver(1);
 				Assert.Equal(new[] { "SurveyOne", DateTime.UtcNow.ToString("yyyy-MM-dd") + " UTC" }, b.Tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+				// File > Exit closes the browser, though the pages not shown were never filled
+				b.Click("mnuBrowserExit_Click");
+				Assert.True(b.Form.IsDisposed);
 			}
 		}
 

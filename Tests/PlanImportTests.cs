@@ -97,8 +97,8 @@ namespace ALRINO.Tests
 				Assert.Equal("Survey", pr.Name);
 				Plan[] plans = pr.Plans.Cast<Plan>().ToArray();
 				Assert.Equal(new[] { "M 42", "NGC 891 (1 of 3)", "NGC 891 (2 of 3)", "NGC 891 (3 of 3)", "Mars" }, plans.Select(x => x.Name));
-				// a plan takes the priority set before the targets that came before it
-				Assert.Equal(new short[] { 0, 3, 3, 3, 3 }, plans.Select(x => x.BasePriority));
+				// the comments above a target set its plan's priority
+				Assert.Equal(new short[] { 3, 3, 3, 3, 3 }, plans.Select(x => x.BasePriority));
 				Observation m42 = (Observation)plans[0].Observations[0];
 				Assert.Equal(new object[] { 30, 2 }, m42.Constraints["MoonAvoid"].ParamValue);
 				Assert.False(m42.Constraints["AirMass"].Active);

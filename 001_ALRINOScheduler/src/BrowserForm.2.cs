@@ -656,6 +656,7 @@ namespace ALRINO.Scheduler
 					txtOrganization.DataBindings.Add("Text", (User) newPage.Tag, "Organization");
 					txtEmail.DataBindings.Clear();
 					txtEmail.DataBindings.Add("Text", (User) newPage.Tag, "Email");
+					CheckAfterBinding(MainForm_ValidateString255, txtOrganization, txtEmail);
 
 					blockerBar1.Title = "Observer: " + ((User) newPage.Tag).Name;
 					tabBrowse.SelectedIndex = 5;

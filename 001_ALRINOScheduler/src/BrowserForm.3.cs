@@ -129,6 +129,7 @@ namespace ALRINO.Scheduler
 					txtContactEmail.DataBindings.Add("Text", p, "ContactEmail");
 					txtContactOrg.DataBindings.Clear();
 					txtContactOrg.DataBindings.Add("Text", p, "ContactOrganization");
+					CheckAfterBinding(MainForm_ValidateString255, txtProjDesc, txtObservers, txtExternalID, txtContactName, txtContactEmail, txtContactOrg);
 
 					User parentUser = new User(p.UserID, m_DB);
 					lblProjUserDesc.Text = "This belongs to " + parentUser.Name + ".";
@@ -145,6 +146,8 @@ namespace ALRINO.Scheduler
 					txtPriority.DataBindings.Clear();
 					txtPriority.DataBindings.Add("Text", plan, "BasePriority");
 					txtPriority.DataBindings[0].Parse += new ConvertEventHandler(this.MainForm_Parse);			// Plan.BasePriority is double, must convert
+					CheckAfterBinding(MainForm_ValidateString255, txtPlanDesc);
+					CheckAfterBinding(MainForm_ValidateNonBlank, txtPriority);
 
 					dtpNotBefore.DataBindings.Clear();
 					dtpNotBefore.DataBindings.Add("Value", plan, "Earliest");
@@ -203,6 +206,11 @@ namespace ALRINO.Scheduler
 					txtElements.DataBindings.Add("Text", obs, "Elements");
 					txtPlanet.DataBindings.Clear();
 					txtPlanet.DataBindings.Add("Text", obs, "Planet");
+					CheckAfterBinding(MainForm_ValidateString255, txtObsDesc, txtPlanet);
+					CheckAfterBinding(MainForm_ValidateNonBlank, txtRA, txtDec, txtPA);
+					CheckAfterBinding(MainForm_ValidateNumericNonZero, txtSetCount);
+					CheckAfterBinding(txtTFP_Validate, txtTFP);
+					CheckAfterBinding(txtTol_Validate, txtTol);
 
 					chkAutoFocus.DataBindings.Clear()
 						;chkAutoFocus.DataBindings.Add("Checked", obs, "AutoFocus");
@@ -283,6 +291,9 @@ namespace ALRINO.Scheduler
 					txtDither.DataBindings[0].Parse += new ConvertEventHandler(this.MainForm_Parse);	// ImageSet.Dither is a danum, must convert
 					txtImageDir.DataBindings.Clear();
 					txtImageDir.DataBindings.Add("Text", image, "Directory");
+					CheckAfterBinding(MainForm_ValidateString255, txtImageDesc, txtFilter);
+					CheckAfterBinding(MainForm_ValidateNumericNonZero, txtExposure, txtBinning, txtRepeatCount);
+					CheckAfterBinding(MainForm_ValidateNonBlank, txtDither);
 
 					chkAutoStack.DataBindings.Clear();
 					chkAutoStack.DataBindings.Add("Checked", image, "AutoStack");
@@ -446,6 +457,29 @@ namespace ALRINO.Scheduler
 			Close();
 		}
 
+		/// <summary>
+		/// Subscribes the fields' check again after their bindings are added. Mono's Binding handles
+		/// Validating too and sets e.Cancel from its own conversion alone, which would overrule a
+		/// check that ran before it.
+		/// </summary>
+		private void CheckAfterBinding(CancelEventHandler check, params Control[] fields)
+		{
+			foreach (Control field in fields)
+			{
+				field.Validating -= check;
+				field.Validating += check;
+			}
+		}
+
+		/// <summary>
+		/// Mono checks every field before the form closes, those of the hidden pages too, and a
+		/// field never filled fails. Only the fields on show decide here.
+		/// </summary>
+		private void BrowserForm_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			e.Cancel = !ValidateChildren(ValidationConstraints.Visible);
+		}
+
 		private void mnuShowHelp_Click(object sender, System.EventArgs e)
 		{
 			tabBrowse.SelectedIndex = (int)NodeType.Root;
@@ -528,7 +562,12 @@ namespace ALRINO.Scheduler
 			// Skip past prolog, find data
 			while(xmlin.NodeType != XmlNodeType.Element || xmlin.Name != "SchedulerData")
 			{
-				xmlin.Read();
+				if (!xmlin.Read())
+				{
+					MessageBox.Show("This file does not contain database level export data.", "Database Import", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					xmlin.Close();
+					return;
+				}
 			}
 			float importVersion = float.Parse(xmlin.GetAttribute("version"));
 			float dbVersion = m_DB.Version;
@@ -683,9 +722,11 @@ namespace ALRINO.Scheduler
 			}
 
 			// The tree is collapsed so that the plans being deleted are not showing as expanded
-			// nodes.
+			// nodes, and reloaded so that their nodes go with them.
 			tvDB.CollapseAll();
 			m_DB.DeleteCompletedPlans();
+			tvDB.Nodes.Clear();
+			TreeLoadProjectsAndPlans();
 		}
 
 		private void mnuExpandAll_Click(object sender, System.EventArgs e)

@@ -350,10 +350,16 @@ namespace ALRINO.Scheduler
 			xml.WhitespaceHandling = WhitespaceHandling.Significant;
 			xml.Read();
 			// Skips the declaration and comment to reach the SchedulerData root. A file without
-			// that element reads to the end without ever leaving this loop.
+			// that element is refused when the reader reaches its end.
 			while( xml.NodeType != XmlNodeType.Element || xml.Name != "SchedulerData" )
 			{
-				xml.Read();
+				if( !xml.Read() )
+				{
+					MessageBox.Show( "This file does not contain " + (type == NodeType.Project ? "Plan" : type == NodeType.Plan ? "Observation" : "ImageSet") + " export data.",
+						"Database Import", MessageBoxButtons.OK, MessageBoxIcon.Warning );
+					xml.Close();
+					return;
+				}
 			}
 
 			float newver = float.Parse( xml.GetAttribute( "version" ) );
@@ -499,13 +505,12 @@ namespace ALRINO.Scheduler
 			Cursor.Current = Cursors.Default;
 			tvDB.EndUpdate();
 
-			//open the parent folder and go to the last thing we imported
+			//open the parent folder and go to the last thing we imported, if the file held any
+			if( node != null )
 			{
 
 				m_SelectedNode.Expand();
 
-				// node is still null if the file held no items, so this line needs at least one
-				// imported element.
 				Rectangle bounds = node.Bounds;
 				MouseEventArgs margs = new MouseEventArgs( MouseButtons.Left, 1, bounds.Left + 1, bounds.Top + 1, 0 );
 
@@ -652,7 +657,13 @@ namespace ALRINO.Scheduler
 			// must be a Project, and Projects are added at the tree root.
 			while( xml.NodeType != XmlNodeType.Element || xml.Name != "SchedulerData" )
 			{
-				xml.Read();
+				if( !xml.Read() )
+				{
+					MessageBox.Show( "This file does not contain Project export data.", "Database Import",
+						MessageBoxButtons.OK, MessageBoxIcon.Warning );
+					xml.Close();
+					return;
+				}
 			}
 
 			float newver = float.Parse( xml.GetAttribute( "version" ) );
@@ -682,9 +693,12 @@ namespace ALRINO.Scheduler
 				{
 					MessageBox.Show( "This file does not contain Project export data.", "Database Import",
 						MessageBoxButtons.OK, MessageBoxIcon.Warning );
-					// A wrong element stops the loop, but the cleanup and the "Import successful"
-					// message below still run, and Projects already imported are kept.
-					break;
+					// Projects already imported are kept.
+					xml.Close();
+					tvDB.EndUpdate();
+					refreshTimer.Enabled = true;
+					Cursor.Current = Cursors.Default;
+					return;
 				}
 
 				Project pr = m_DB.AddNewProject();

@@ -1028,6 +1028,7 @@ namespace ALRINO.Scheduler
 			this.Name = "BrowserForm";
 			this.Text = "Schedule Browser";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.BrowserForm_FormClosing);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] { this.tabBrowse, this.splitter1, this.gpUserPanel, this.blockerBar1, this.statusBar });
 			this.ResumeLayout(false);
 		}

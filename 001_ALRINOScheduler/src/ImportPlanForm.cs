@@ -720,6 +720,16 @@ namespace ALRINO.Scheduler
           {
             Observation TargetObs = null; 
 
+            // This replays the same comments that compile already accepted, so a failure here
+            // throws and the catch below rolls back the whole import. It runs before the plan is
+            // made, so that a priority above the target reaches its plan as its other constraints
+            // reach its observation. For a target with several repeats it runs once per repeat,
+            // which is harmless because it only overwrites fields.
+            if (!ProcessConstraintsSttributes(tgt, false))
+            {
+              throw new ApplicationException("ASSERT: Constraint processing failed during import.");
+            }
+
             if (poss)
             {
               // TrimEnd lets a path ending in a separator still yield its last folder, e.g.
@@ -830,18 +840,7 @@ namespace ALRINO.Scheduler
                 return;
             }
 
-            // This replays the same comments that compile already accepted, so a failure here
-            // throws and the catch below rolls back the whole import. For a target with several
-            // repeats it runs once per repeat, which is harmless because it only overwrites
-            // fields.
-            if (ProcessConstraintsSttributes(tgt, false))
-            {
-              ApplyConstraints(TargetObs);
-            }
-            else
-            {
-              throw new ApplicationException("ASSERT: Constraint processing failed during import.");
-            }
+            ApplyConstraints(TargetObs);
 
             if (tgt.AutoFocus)
             {
