@@ -171,9 +171,10 @@ namespace ALRINO.StandIn
 					Plan.StatusValue status = (Plan.StatusValue)Enum.Parse(typeof(Plan.StatusValue), w[2], true);
 					if (!Enum.IsDefined(typeof(Plan.StatusValue), status))
 						throw new ArgumentException("No status " + w[2]);
+					int id = int.Parse(w[1]);
 					Plan p = null;	// looked up in the list: Database.Plan(int) is left unusable by a missing ID
 					foreach (Plan q in db.Plans())
-						if (q.ID == int.Parse(w[1]))
+						if (q.ID == id)
 							p = q;
 					if (p == null)
 						throw new ArgumentException("No plan " + w[1]);
