@@ -79,8 +79,11 @@ namespace ALRINO.Tests
 			Assert.Equal(ConstraintResult.Fail, Run(p, h, 40, 60, null));
 			Assert.Equal("Missing width value.", p.FailureReason);
 			Assert.Equal(ConstraintResult.Veto, Run(p, h, 40, 60, 1));		// full: 60 needed
-			h.Phase = 0;
-			Assert.Equal(ConstraintResult.Allow, Run(p, h, 40, 60, 1));		// new: 48 needed
+			h.Phase = 0.25;
+			h.Distance = 15;
+			Assert.Equal(ConstraintResult.Veto, Run(p, h, 40, 60, 5));		// 7.4 days from full: 18.9 needed
+			h.Distance = 20;
+			Assert.Equal(ConstraintResult.Allow, Run(p, h, 40, 60, 5));
 			Assert.Equal(Utc.AddDays(0.5), p.EstimatedTime);
 		}
 
@@ -99,8 +102,12 @@ namespace ALRINO.Tests
 			// past the west limit: wait for the next east crossing, through 24 h
 			Assert.Equal(ConstraintResult.Veto, Run(p, h, 40, -5.0, -3.0));
 			Assert.Equal(Utc.AddHours(21 * 0.9972695677), p.EstimatedTime);
-			// east limit only: west is 12 h later
+			// east limit only: west is 12 h later, but not past 12 h; west only: east likewise
 			Assert.Equal(ConstraintResult.Allow, Run(p, h, 40, -4.0, null));
+			Assert.Equal(ConstraintResult.Veto, Run(p, h, 40, 2.0, null));
+			Assert.Equal(Utc.AddHours(4 * 0.9972695677), p.EstimatedTime);
+			Assert.Equal(ConstraintResult.Veto, Run(p, h, 40, null, -3.0));
+			Assert.Equal(Utc.AddHours(14 * 0.9972695677), p.EstimatedTime);
 			Assert.Equal(ConstraintResult.Fail, Run(p, h, 40, 2.0, 1.0));
 			Assert.Equal("Range error: West HA is less than east HA.", p.FailureReason);
 		}

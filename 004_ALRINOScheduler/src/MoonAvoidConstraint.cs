@@ -5,6 +5,7 @@ namespace ALRINO.Scheduler
     public class MoonAvoidConstraint : IConstraintPlugIn
     {
         private const int VERSION = 2;
+        private const double SYNODIC_MONTH = 29.530589;	// Days from one new Moon to the next
 
         private string m_Name = "MoonAvoid";
         private string m_FailureReason;
@@ -57,12 +58,11 @@ namespace ALRINO.Scheduler
             // Unboxing needs the parameters to be boxed int values; other boxed types throw.
             int maxDistance = (int)m_Param[0];
             int width = (int)m_Param[1];
-            // Required separation is a Lorentzian in phase centred on 0.5: it equals maxDistance
-            // there and halves when the phase is width away. Example: maxDistance 60, width 0.1
-            // (as double) at phase 0.3 gives 60 / (1 + 4) = 12. With an integer width of 1 the
-            // phase term never exceeds 0.25 here, so the limit stays between 48 and 60 for phases
-            // 0 to 1.
-            double limitDistance = maxDistance / (1.0 + Math.Pow((0.5 - m_Host.MoonPhase) / width, 2.0));
+            // Required separation is a Lorentzian in the Moon's age centred on full Moon (phase
+            // 0.5): it equals maxDistance there and halves when the Moon is width days from full.
+            // Example: maxDistance 60, width 5 at phase 0.25 (7.4 days from full) gives
+            // 60 / (1 + 2.18) = 18.9.
+            double limitDistance = maxDistance / (1.0 + Math.Pow((0.5 - m_Host.MoonPhase) * SYNODIC_MONTH / width, 2.0));
 
             if (distance >= limitDistance)
             {

@@ -185,9 +185,9 @@ namespace ALRINO.Scheduler
             double l_haEast;
             if (m_Param[0] == null)		// If not specified, just pass on 12AM
             {
-                // With only a west limit, east is set 12 hours before it, so a west limit of 3.0
-                // gives an east limit of -9.0.
-                l_haEast = Range12(((double)m_Param[1]) + 12.0);
+                // With only a west limit, east is set 12 hours before it but not past -12, so a
+                // west limit of 3.0 gives an east limit of -9.0 and one of -3.0 gives -12.0.
+                l_haEast = Math.Max(((double)m_Param[1]) - 12.0, -12.0);
             }
             else
             {
@@ -196,9 +196,9 @@ namespace ALRINO.Scheduler
             double l_haWest;
             if (m_Param[1] == null)	// If not specified, just pass on 12AM
             {
-                // With only an east limit, west is set 12 hours after it, so an east limit of -4.0
-                // gives a west limit of 8.0.
-                l_haWest = Range12(((double)m_Param[0]) + 12.0);
+                // With only an east limit, west is set 12 hours after it but not past 12, so an
+                // east limit of -4.0 gives a west limit of 8.0 and one of 2.0 gives 12.0.
+                l_haWest = Math.Min(((double)m_Param[0]) + 12.0, 12.0);
             }
             else
             {
