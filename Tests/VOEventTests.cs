@@ -174,6 +174,26 @@ namespace ALRINO.Tests
 		}
 
 		[Fact]
+		public void FallbacksAndASecondMessageOnTheSameDocument()
+		{
+			Document d = Parse(Message
+				.Replace("<Position3D><Value3><C1>-110.5</C1><C2>31.75</C2><C3>1200</C3></Value3></Position3D>", "<Position2D><Value2><C1>-110.5</C1><C2>31.75</C2></Value2></Position2D>")
+				.Replace("<AstroCoordSystem id=\"FK5-UTC-GEO\"/>", ""));
+			Assert.Equal(-110.5, d.ObsLong);
+			Assert.Equal(31.75, d.ObsLat);
+			Assert.False(d.ObsElevExists);
+			Assert.Equal("UTC-FK5-GEO", d.CoordSystemID);
+
+			Assert.Equal(123.4567, d.RA);
+			Assert.Equal("VO-GCN", d.Author.ShortName);
+			d.XML = Message.Replace("<C1>123.4567</C1>", "<C1>200.5</C1>").Replace("VO-GCN", "Other").Replace("<Param name=\"TrigID\" ucd=\"meta.id\" value=\"123456\"/>", "");
+			Assert.Equal(200.5, d.RA);
+			Assert.Equal("Other", d.Author.ShortName);
+			Assert.Single(d.Parameters);
+			Assert.Equal(1200, d.ObsElev);
+		}
+
+		[Fact]
 		public void MalformedMessageRaisesWithInnerMessages()
 		{
 			Document d = new Document();

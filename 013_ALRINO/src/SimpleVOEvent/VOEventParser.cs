@@ -369,6 +369,16 @@ namespace ALRINO.SimpleVOEvent
 					// reading.
 					reader.XmlResolver = null;
 					_VO = (VOEvent.VOEvent)ser.Deserialize(reader);
+					// What was read from the previous message goes with it.
+					_Date = _ObsDate = DateTime.MinValue;
+					_Long = _Lat = _Elev = _RA = _DE = _ErrorRad = double.NaN;
+					_coordSys = "?";
+					_Author = null;
+					_WhoRef = _HowRef = null;
+					_Params = null;
+					_ParamGrps = null;
+					_Cites = null;
+					_Infs = null;
 				}
 				catch (Exception ex)
 				{
@@ -514,13 +524,14 @@ namespace ALRINO.SimpleVOEvent
 				if (!double.IsNaN(_Long)) return true;
 				try
 				{
-					if (_VO.WhereWhen.ObsDataLocation.ObservatoryLocation.AstroCoords.Position3D.Value3.C1 != null)
+					if (_VO.WhereWhen.ObsDataLocation.ObservatoryLocation.AstroCoords.Position3D != null &&
+						_VO.WhereWhen.ObsDataLocation.ObservatoryLocation.AstroCoords.Position3D.Value3.C1 != null)
 					{
 						_Long = _VO.WhereWhen.ObsDataLocation.ObservatoryLocation.AstroCoords.Position3D.Value3.C1.Value;
 						return true;
 					}
-					// The 2D position is used only when there is no 3D one. Any null along either
-					// path throws and is reported as absent.
+					// The 2D position is used only when there is no 3D one. Any other null along
+					// either path throws and is reported as absent.
 					if (_VO.WhereWhen.ObsDataLocation.ObservatoryLocation.AstroCoords.Position2D.Value2.C1 != null)
 					{
 						_Long = _VO.WhereWhen.ObsDataLocation.ObservatoryLocation.AstroCoords.Position2D.Value2.C1.Value;
@@ -549,7 +560,8 @@ namespace ALRINO.SimpleVOEvent
 				if (!double.IsNaN(_Lat)) return true;
 				try
 				{
-					if (_VO.WhereWhen.ObsDataLocation.ObservatoryLocation.AstroCoords.Position3D.Value3.C2 != null)
+					if (_VO.WhereWhen.ObsDataLocation.ObservatoryLocation.AstroCoords.Position3D != null &&
+						_VO.WhereWhen.ObsDataLocation.ObservatoryLocation.AstroCoords.Position3D.Value3.C2 != null)
 					{
 						_Lat = _VO.WhereWhen.ObsDataLocation.ObservatoryLocation.AstroCoords.Position3D.Value3.C2.Value;
 						return true;
@@ -709,7 +721,8 @@ namespace ALRINO.SimpleVOEvent
 				if (_coordSys != "?") return true;
 				try
 				{
-					if (_VO.WhereWhen.ObsDataLocation.ObservationLocation.AstroCoordSystem.id != null)
+					if (_VO.WhereWhen.ObsDataLocation.ObservationLocation.AstroCoordSystem != null &&
+						_VO.WhereWhen.ObsDataLocation.ObservationLocation.AstroCoordSystem.id != null)
 					{
 						_coordSys = _VO.WhereWhen.ObsDataLocation.ObservationLocation.AstroCoordSystem.id;
 						return true;
