@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml;
 using ALRINO.Scheduler;
 using Xunit;
@@ -152,6 +154,15 @@ namespace ALRINO.Tests
 			Assert.Equal(0, ((Observation)left[0]).TimeFromPrevious);
 			Assert.Equal(2, p.ObservationCount);
 
+			// a lookup that fails is not taken for a missing user
+			db.Command.CommandText = "UPDATE SavedQueries SET SQL = ? WHERE Name = ?;";
+			db.Command.Parameters.AddWithValue("SQL", "SELECT ID, Name, NULL, Email FROM User_ WHERE Name = ?1;");
+			db.Command.Parameters.AddWithValue("Name", "SelectUserByName");
+			db.SafeExecuteNonQuery(db.Command);
+			db.Command.Parameters.Clear();
+			Assert.ThrowsAny<Exception>(() => new User("Smith", db));
+			Assert.Single(db.Users());
+
 			db.DeleteUser(u);
 			Assert.Empty(db.Users());
 			Assert.Empty(db.Plans());
@@ -163,45 +174,60 @@ namespace ALRINO.Tests
 		[Fact]
 		public void ExportThenImportGivesTheSameData()
 		{
-			Database db = TestInstall.Connect(Moon);
-			User u = NewUser(db, "Exporter");
-			u.Organization = "Obs & Co";
-			u.Update();
-			Project r = db.AddNewProject();
-			r.Name = "Survey";
-			r.Update();
-			Plan p = db.AddNewPlan(r.ID);
-			p.Name = "Night 1";
-			p.Latest = new DateTime(2026, 1, 2, 3, 4, 5);
-			p.Update(false);
-			Observation o = db.AddNewObservation(p.ID);
-			o.Name = "M31";
-			o.RA = 0.712;
-			o.Dec = 41.27;
-			o.Constraints["MoonAvoid"].SetParamValue(0, 25.0);
-			o.Constraints["MoonAvoid"].SetParamValue(1, 3.0);
-			o.Update(false);
-			Image im = db.AddNewImage(o.ID);
-			im.Filter = "R";
-			im.ExposureInterval = 60;
-			im.Update(false);
+			// where decimals take a comma: the SQL and the file still take a point
+			CultureInfo was = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				Database db = TestInstall.Connect(Moon);
+				User u = NewUser(db, "Exporter");
+				u.Organization = "Obs & Co";
+				u.Update();
+				Project r = db.AddNewProject();
+				r.Name = "Survey";
+				r.Update();
+				Plan p = db.AddNewPlan(r.ID);
+				p.Name = "";
+				p.Priority = 2.5;
+				p.Latest = new DateTime(2026, 1, 2, 3, 4, 5);
+				p.Update(false);
+				Observation o = db.AddNewObservation(p.ID);
+				o.Name = "M31";
+				o.RA = 0.712;
+				o.Dec = 41.27;
+				o.Constraints["MoonAvoid"].SetParamValue(0, 24.5);
+				o.Constraints["MoonAvoid"].SetParamValue(1, 3.0);
+				o.Update(false);
+				o.Constraints["MoonAvoid"].SetParamValue(0, 25.5);
+				o.Update(false);
+				Image im = db.AddNewImage(o.ID);
+				im.Name = "";
+				im.Filter = "R";
+				im.ExposureInterval = 60.5f;
+				im.Update(false);
 
-			string first = Export(db);
-			db.DeleteUser(u);
-			Assert.Empty(db.Users());
+				string first = Export(db);
+				Assert.Contains("<Distance type=\"Decimal\" column=\"1\">25.5</Distance>", first);
+				Assert.Contains("<ExposureInterval>60.50</ExposureInterval>", first);
+				db.DeleteUser(u);
+				Assert.Empty(db.Users());
 
-			XmlTextReader x = new XmlTextReader(new StringReader(first));
-			x.WhitespaceHandling = WhitespaceHandling.Significant;
-			while (x.Read())
-				if (x.NodeType == XmlNodeType.Element && x.Name == "User")
-				{
-					User n = new User(db);
-					db.CurrentUser = n.ID;
-					n.ImportXml(x);
-				}
-			Assert.Equal(first, Export(db));
-			Assert.Contains("<Distance type=\"Decimal\" column=\"1\">25</Distance>", first);
-			db.Disconnect();
+				XmlTextReader x = new XmlTextReader(new StringReader(first));
+				x.WhitespaceHandling = WhitespaceHandling.Significant;
+				while (x.Read())
+					if (x.NodeType == XmlNodeType.Element && x.Name == "User")
+					{
+						User n = new User(db);
+						db.CurrentUser = n.ID;
+						n.ImportXml(x);
+					}
+				Assert.Equal(first, Export(db));
+				db.Disconnect();
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = was;
+			}
 		}
 
 		static string Export(Database db)

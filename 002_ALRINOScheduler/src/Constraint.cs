@@ -218,9 +218,8 @@ namespace ALRINO.Scheduler
                     {
                         if (i > 0) CMD.CommandText += ", ";
                         CMD.CommandText += ParamName[i] + " = ";
-                        // Strings are bound as positional ? parameters in column order. Other
-                        // values are spliced using their ToString, which depends on the current
-                        // culture for decimals and dates.
+                        // Values are bound as positional ? parameters in column order, so decimals
+                        // and dates do not depend on the current culture.
                         if (m_ParamValue[i] == null)
                             CMD.CommandText += "NULL";
                         else if (ParamType[i] == typeof(string))
@@ -229,7 +228,10 @@ namespace ALRINO.Scheduler
                             CMD.Parameters.AddWithValue(ParamName[i], m_ParamValue[i].ToString());
                         }
                         else
-                            CMD.CommandText += m_ParamValue[i];
+                        {
+                            CMD.CommandText += "?";
+                            CMD.Parameters.AddWithValue(ParamName[i], m_ParamValue[i]);
+                        }
                     }
 
                     // Update writes nothing when the constraint is inactive and no row exists.
@@ -260,7 +262,10 @@ namespace ALRINO.Scheduler
                             CMD.Parameters.AddWithValue(ParamName[i], m_ParamValue[i].ToString());
                         }
                         else
-                            CMD.CommandText += m_ParamValue[i];
+                        {
+                            CMD.CommandText += "?";
+                            CMD.Parameters.AddWithValue(ParamName[i], m_ParamValue[i]);
+                        }
                     }
 
                     CMD.CommandText += ");";

@@ -668,15 +668,15 @@ namespace ALRINO.Scheduler
 				}
 				catch (Exception)
 				{	
+					if (DR != null)
+					{
+						DR.Close();
+					}
 					// On the last failed attempt this throws at once, so the final delay is
 					// skipped.
 					if (i >= (RETRY_COUNT - 1))
 					{
 						throw new Exception("Database reading failed");
-					}
-					if (DR != null)
-					{
-						DR.Close();
 					}
 					DR = null;
 					NT.Clear();
@@ -998,13 +998,13 @@ namespace ALRINO.Scheduler
 				{
 					float MeanPriority	= (float) DR.GetDouble(0);
 					float MinPriority	= DR.GetInt16(1);
-					// Equal mean and min would make the mean−min spread zero. Nudging min by
+					// Equal mean and min would make the mean−min spread zero. Nudging min down by
 					// 0.0001 keeps the two values apart.
 					if (MeanPriority == MinPriority)
 					{	// This treats the case where only one plan has ever been seen.
 						// We want to set the min priority at something nonzero that's
 						// smaller than mean priority.
-						MinPriority += 0.0001F;
+						MinPriority -= 0.0001F;
 					}
 					// The reader is closed before the shared command is reused for the update. An
 					// open reader on m_CMD would block the next execution.

@@ -556,7 +556,7 @@ namespace ALRINO.Scheduler
 			m_CMD.CommandText = "UPDATE Plan SET Name = ?"
 				+ ", Description = ?"
 				+ ", BasePriority = " + m_BasePriority
-				+ ", Priority = " + m_Priority
+				+ ", Priority = " + m_Priority.ToString(System.Globalization.CultureInfo.InvariantCulture)
 				+ ", BestEfforts = " + m_BestEfforts
 				+", TimeStamp_ = " + m_DB.GetSqlDateTime(m_TimeStamp, m_TimeStampValid)
 				+ ", TimeSpan = " + m_TimeSpan
@@ -645,7 +645,7 @@ namespace ALRINO.Scheduler
 			// Base priority
 			X.WriteElementString("BasePriority", m_BasePriority.ToString());
 			// Priority
-			X.WriteElementString("Priority", m_Priority.ToString("0.00"));
+			X.WriteElementString("Priority", m_Priority.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 			// Optional time stamp
 			if (m_TimeStampValid)
 			{
@@ -736,14 +736,19 @@ namespace ALRINO.Scheduler
 				{
 					// Save the name
 					string name = X.Name;
-					// Read to the body
-					if (!X.Read())
-						{ break; }
-					// Save the value
-					string val = X.Value;
-					// Read to the end tag
-					if (!X.Read())
-						{ break; }
+					// An empty element such as <Name/> has no body and no end tag
+					string val = "";
+					if (!X.IsEmptyElement)
+					{
+						// Read to the body
+						if (!X.Read())
+							{ break; }
+						// Save the value
+						val = X.Value;
+						// Read to the end tag
+						if (!X.Read())
+							{ break; }
+					}
 
 					// Set member values
 					// Add cases here for each portion of Plan that will be imported
@@ -765,7 +770,7 @@ namespace ALRINO.Scheduler
 							m_BasePriority = Int16.Parse(val);
 							break;
 						case "Priority":
-							m_Priority = Double.Parse(val);
+							m_Priority = Double.Parse(val, System.Globalization.CultureInfo.InvariantCulture);
 							break;
 						case "BestEfforts":
 							// bool.Parse accepts the "True" and "False" text that ExportXml writes
@@ -1224,14 +1229,19 @@ namespace ALRINO.Scheduler
 				{
 					// Save the name
 					string name = X.Name;
-					// Read to the body
-					if (!X.Read())
-						{ break; }
-					// Save the value
-					string val = X.Value;
-					// Read to the end tag
-					if (!X.Read())
-						{ break; }
+					// An empty element such as <Name/> has no body and no end tag
+					string val = "";
+					if (!X.IsEmptyElement)
+					{
+						// Read to the body
+						if (!X.Read())
+							{ break; }
+						// Save the value
+						val = X.Value;
+						// Read to the end tag
+						if (!X.Read())
+							{ break; }
+					}
 
 					// Set member values
 					// Add cases here for each portion of Project that will be imported

@@ -299,20 +299,20 @@ namespace ALRINO.Scheduler
         {
             m_CMD.CommandType = CommandType.Text;
             // Text fields go through positional ? parameters while numbers, booleans and dates are
-            // spliced in. OLE DB binds by position, so the five AddWithValue calls below must stay
-            // in the same order as the ? markers: Name, Description, Filter, FailureReason,
-            // Directory.
+            // spliced in, decimals in the invariant culture. OLE DB binds by position, so the five
+            // AddWithValue calls below must stay in the same order as the ? markers: Name,
+            // Description, Filter, FailureReason, Directory.
             m_CMD.CommandText = "UPDATE Image_ SET " +
                                 "Name = ?, " +
                                 "Description = ?, " +
                                 "Sequence = " + m_Sequence + ", " +
                                 "Filter = ?, " +
-                                "ExposureInterval = " + m_ExposureInterval.ToString("0.00") + ", " +
-                                "LimitingMagnitude = " + m_LimitingMagnitude.ToString("0.00") + ", " +
+                                "ExposureInterval = " + m_ExposureInterval.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + ", " +
+                                "LimitingMagnitude = " + m_LimitingMagnitude.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + ", " +
                                 "Binning=" + m_Binning + ", " +
                                 "RepeatCount = " + m_RepeatCount + ", " +
                                 "AutoStack = " + m_AutoStack + ", " +
-                                "Dither = " + m_Dither + ", " +
+                                "Dither = " + m_Dither.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " +
                                 "DarkFrame = " + m_DarkFrame + ", " +
                                 "Status = " + (short)m_Status + ", " +
                                 "StartTime = " + m_DB.GetSqlDateTime(m_StartTime, m_StartTimeValid) + ", " +
@@ -399,9 +399,8 @@ namespace ALRINO.Scheduler
         public void ExportXml(XmlTextWriter X)
         {
             // Empty strings and invalid times are omitted, and ImportXml leaves a field unchanged
-            // when its element is absent. Numbers use the current culture, so "0.00" may write a
-            // comma decimal that float.Parse on another culture reads differently; for example 1.5
-            // becomes "1,50" under a comma locale.
+            // when its element is absent. Decimals are written in the invariant culture, so a
+            // file reads back alike under every locale; for example 1.5 becomes "1.50".
             X.WriteStartElement("ImageSet");
 
             X.WriteElementString("Name", m_Name);
@@ -410,12 +409,12 @@ namespace ALRINO.Scheduler
             X.WriteElementString("Sequence", m_Sequence.ToString());
             if (m_Filter != "")
                 X.WriteElementString("Filter", m_Filter);
-            X.WriteElementString("ExposureInterval", m_ExposureInterval.ToString("0.00"));
-            X.WriteElementString("LimitingMagnitude", m_LimitingMagnitude.ToString("0.00"));
+            X.WriteElementString("ExposureInterval", m_ExposureInterval.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+            X.WriteElementString("LimitingMagnitude", m_LimitingMagnitude.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
             X.WriteElementString("Binning", m_Binning.ToString());
             X.WriteElementString("RepeatCount", m_RepeatCount.ToString());
             X.WriteElementString("AutoStack", m_AutoStack.ToString());
-            X.WriteElementString("Dither", m_Dither.ToString("0.00"));
+            X.WriteElementString("Dither", m_Dither.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
             X.WriteElementString("DarkFrame", m_DarkFrame.ToString());
             // Status is written as its integer value, which ImportXml parses back with
             // Int16.Parse.
@@ -453,13 +452,17 @@ namespace ALRINO.Scheduler
 
                 // read element starting tag
                 S = X.Name;
-                // Each child is assumed to be start tag, text, end tag. An empty element such as
-                // <Name/> breaks this three-step rhythm and shifts later reads.
-                if (!X.Read())  // read node contents up to next tag
-                    break;
-                string V = X.Value;
-                if (!X.Read())  // read the closing tag
-                    break;
+                // Each child is start tag, text, end tag, or an empty element such as <Name/>
+                // that stands for an empty string.
+                string V = "";
+                if (!X.IsEmptyElement)
+                {
+                    if (!X.Read())  // read node contents up to next tag
+                        break;
+                    V = X.Value;
+                    if (!X.Read())  // read the closing tag
+                        break;
+                }
 
                 // Unknown element names are ignored; a malformed number, boolean or date throws
                 // before anything is saved.
@@ -478,10 +481,10 @@ namespace ALRINO.Scheduler
                         m_Filter = V;
                         break;
                     case "ExposureInterval":
-                        m_ExposureInterval = float.Parse(V);
+                        m_ExposureInterval = float.Parse(V, System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     case "LimitingMagnitude":
-                        m_LimitingMagnitude = float.Parse(V);
+                        m_LimitingMagnitude = float.Parse(V, System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     case "Binning":
                         m_Binning = Int16.Parse(V);
@@ -493,7 +496,7 @@ namespace ALRINO.Scheduler
                         m_AutoStack = bool.Parse(V);
                         break;
                     case "Dither":
-                        m_Dither = float.Parse(V);
+                        m_Dither = float.Parse(V, System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     case "DarkFrame":
                         m_DarkFrame = bool.Parse(V);

@@ -488,9 +488,9 @@ public class Observation
 			"StartTime = " + m_DB.GetSqlDateTime(m_StartTime, m_StartTimeValid) + ", " +
 			"CompletionTime = " + m_DB.GetSqlDateTime(m_CompletionTime, m_CompletionTimeValid) + ", " +
 			"FailureReason = ?, " +
-			"RightAscension = " + m_RA + ", " +
-			"Declination = " + m_Dec + ", " +
-			"PositionAngle = " + m_PA + ", " +
+			"RightAscension = " + m_RA.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " +
+			"Declination = " + m_Dec.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " +
+			"PositionAngle = " + m_PA.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " +
 			"OrbitalElements = ?, " +
 			"Planet = ?, " +
 			"FlatField = " + m_FlatField + ", " +
@@ -603,9 +603,9 @@ public class Observation
 		if (m_FailureReason != "")
 			X.WriteElementString("FailureReason", m_FailureReason);
 
-		X.WriteElementString("RightAscension", m_RA.ToString());
-		X.WriteElementString("Declination", m_Dec.ToString());
-		X.WriteElementString("PositionAngle", m_PA.ToString());
+		X.WriteElementString("RightAscension", m_RA.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		X.WriteElementString("Declination", m_Dec.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		X.WriteElementString("PositionAngle", m_PA.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		
 		if (m_Elements != "")
 			X.WriteElementString("OrbitalElements", m_Elements);
@@ -643,7 +643,7 @@ public class Observation
 						// For this type the element text is always "true". ImportXml sets true for
 						// it without reading the text.
 						case "True/False":	X.WriteString("true"); break;
-						default:			X.WriteString(C.ParamValue[j].ToString()); break;
+						default:			X.WriteString(Convert.ToString(C.ParamValue[j], System.Globalization.CultureInfo.InvariantCulture)); break;
 					}
 					X.WriteEndElement();
 				}				
@@ -737,7 +737,7 @@ public class Observation
 								case "True/False":	C.ParamValue[Column] = true; break;
 								case "Sky":			C.ParamValue[Column] = Int32.Parse(Text); break;
 								default:			C.ParamValue[Column] = Convert.ChangeType(Text,
-																				C.ParamType[Column]); break;
+																				C.ParamType[Column], System.Globalization.CultureInfo.InvariantCulture); break;
 							}
 						}
 
@@ -750,14 +750,19 @@ public class Observation
 				continue;
 			}
 
-			// Skip another node on to the text node.
-			if (!(X.Read())) break;
+			// An empty element such as <Name/> stands for an empty string.
+			String Value = "";
+			if (!(X.IsEmptyElement))
+			{
+				// Skip another node on to the text node.
+				if (!(X.Read())) break;
 
-			// Get the value text of this element
-			String Value = X.Value;
+				// Get the value text of this element
+				Value = X.Value;
 
-			// Skip another node on to the end tag of the element.
-			if (!(X.Read())) break;
+				// Skip another node on to the end tag of the element.
+				if (!(X.Read())) break;
+			}
 
 			// Read the data into the correct field.
 			switch (Name)
@@ -765,8 +770,7 @@ public class Observation
 				case "Name":						m_Name = Value; break;
 				case "Type":						m_Type = Value; break;
 				case "Description":					m_Description = Value; break;
-				// Numbers and booleans are parsed with the current culture, so they must have been
-				// written under the same culture by ExportXml.
+				// Decimals are parsed in the invariant culture that ExportXml writes them in.
 				case "Sequence":					m_Sequence = Int16.Parse(Value); break;
 				case "ImmediatelyAfterPrevious":	m_ImmediatelyAfterPrevious = Boolean.Parse(Value); break;
 				case "TimeFromPrevious":			m_TimeFromPrevious = Int32.Parse(Value); break;
@@ -784,9 +788,9 @@ public class Observation
 				case "CompletionTime":				m_CompletionTime = DateTime.Parse(Value);
 													m_CompletionTimeValid = true; break;
 				case "FailureReason":				m_FailureReason = Value; break;
-				case "RightAscension":				m_RA = Double.Parse(Value); break;
-				case "Declination":					m_Dec = Double.Parse(Value); break;
-				case "PositionAngle":				m_PA = Double.Parse(Value); break;
+				case "RightAscension":				m_RA = Double.Parse(Value, System.Globalization.CultureInfo.InvariantCulture); break;
+				case "Declination":					m_Dec = Double.Parse(Value, System.Globalization.CultureInfo.InvariantCulture); break;
+				case "PositionAngle":				m_PA = Double.Parse(Value, System.Globalization.CultureInfo.InvariantCulture); break;
 				case "OrbitalElements":				m_Elements = Value; break;
 				case "Planet":						m_Planet = Value; break;
 				case "FlatField":					m_FlatField = Boolean.Parse(Value); break;

@@ -86,17 +86,15 @@ namespace ALRINO.Scheduler
 				m_CMD.CommandType = System.Data.CommandType.StoredProcedure;
 				m_CMD.CommandText = "SelectUserByName";
 				m_CMD.Parameters.Add("UserName",OleDbType.BSTR).Value = Name;
-				// If the stored procedure finds no match, or reading or loading the row throws,
-				// the catch leaves Done false and the constructor falls through to insert a new
-				// user with this name.
+				// If the stored procedure finds no match, Done stays false and the constructor falls
+				// through to insert a new user with this name. A failed lookup throws.
 				D = m_DB.SafeReadOneRow(m_CMD);
-				_load(D);
-				Done = true;
+				if (D.HasRows)
+				{
+					_load(D);
+					Done = true;
+				}
 			} 
-			catch 
-			{
-				Done = false;
-			}
 			finally
 			{
 				// m_CMD comes from m_DB.Command, so the reader has to be closed and the parameters
@@ -243,10 +241,16 @@ namespace ALRINO.Scheduler
 			m_CMD.CommandText = "SelectUserByID";
 			m_CMD.Parameters.Add("UserID",OleDbType.Integer).Value = m_ID;
 			OleDbDataReader D = m_DB.SafeReadOneRow(m_CMD);
-			_load(D);
-			D.Close();
-			m_CMD.Parameters.Clear();
-			m_CMD.CommandType = System.Data.CommandType.Text;
+			try
+			{
+				_load(D);
+			}
+			finally
+			{
+				D.Close();
+				m_CMD.Parameters.Clear();
+				m_CMD.CommandType = System.Data.CommandType.Text;
+			}
 		}
 		/// <summary>
 		/// Export the user data and all project data to an Xml file.
@@ -286,12 +290,16 @@ namespace ALRINO.Scheduler
         else
         {
           string tag = X.Name;
-          // Any other element is read as start, text, end. An empty or self-closed element would
-          // shift this three-step read out of step.
-          if (!X.Read()) break;
-          string val = X.Value;
-          // Get closing tag
-          if (!X.Read()) break;
+          // Any other element is read as start, text, end; a self-closed element is an empty
+          // string.
+          string val = "";
+          if (!X.IsEmptyElement)
+          {
+            if (!X.Read()) break;
+            val = X.Value;
+            // Get closing tag
+            if (!X.Read()) break;
+          }
 
           switch (tag)
           {
