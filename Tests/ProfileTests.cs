@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using ALRINO.Profile;
 using ALRINO.Scheduler;
 using Xunit;
@@ -84,6 +86,22 @@ namespace ALRINO.Tests
 			Assert.Equal("13:00:00.00", Sexagesimal.FormatHMS(12 + 59 / 60.0 + 59.996 / 3600, 2));
 			Assert.Equal("24:00:00", Sexagesimal.FormatHMS(23 + 59 / 60.0 + 59.9 / 3600));
 			Assert.Equal("123° 45' 00\" ", Sexagesimal.FormatDMS(123.75));
+		}
+
+		[Fact]
+		public void DecimalSecondsKeepTheirPointWhereDecimalsTakeAComma()
+		{
+			CultureInfo was = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				Assert.Equal(1 + 1 / 60.0 + 1.5 / 3600, Sexagesimal.Parse("01:01:01.5"), 9);
+				Assert.Equal("05:04:03.20", Sexagesimal.FormatHMS(5 + 4 / 60.0 + 3.2 / 3600, 2));
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = was;
+			}
 		}
 	}
 }

@@ -115,13 +115,13 @@ namespace ALRINO.Tests
 			db.Disconnect();
 		}
 
-		static string FilterTo(string output)
+		static string FilterTo(string output, string folder = "Windows/system32")
 		{
-			string dir = Path.Combine(TestInstall.Here, "Windows", "system32");
-			File.WriteAllText(Path.Combine(dir, "testfilter.sh"), "#!/bin/sh\ncat > /dev/null\nprintf '%s' '" + output + "'\n");
-			new FileInfo(Path.Combine(dir, "testfilter.sh")).Attributes |= FileAttributes.Normal;
-			System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(dir, "testfilter.sh")).WaitForExit();
-			return "testfilter.sh";
+			string dir = Path.Combine(TestInstall.Here, folder), name = Path.GetFileName(folder) + "filter.sh";
+			File.WriteAllText(Path.Combine(dir, name), "#!/bin/sh\ncat > /dev/null\nprintf '%s' '" + output + "'\n");
+			new FileInfo(Path.Combine(dir, name)).Attributes |= FileAttributes.Normal;
+			System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(dir, name)).WaitForExit();
+			return name;
 		}
 
 		[Fact]
@@ -156,8 +156,21 @@ namespace ALRINO.Tests
 			conf.FilterExecutable = FilterTo("");							// silent rejection
 			Tick(f, ev);
 			Assert.Null(Get(f, "c_LastVO"));
+			conf.FilterExecutable = FilterTo("||");						// nothing but separators
+			Tick(f, ev);
+			Assert.Null(Get(f, "c_LastVO"));
 			conf.FilterExecutable = "";									// not configured
 			Assert.Equal("|VOEvent filter not configured! This event will be discarded", Call(f, "FilterEvent", ev));
+
+			// a filter beside the receiver's data is run from there; one that is missing rejects
+			conf.FilterExecutable = FilterTo("Near|", "ReceiverData");
+			Tick(f, ev);
+			Assert.Equal("Near", Get(f, "c_LastVOName"));
+			Set(f, "c_LastVO", null);
+			conf.FilterExecutable = "nosuchfilter.exe";
+			Tick(f, ev);
+			Assert.Null(Get(f, "c_LastVO"));
+			Assert.True(((System.Windows.Forms.Timer)Get(f, "tmrAlert")).Enabled);
 		}
 
 		[Fact]
@@ -173,12 +186,14 @@ namespace ALRINO.Tests
 			Assert.Empty(db.Plans());
 
 			app.Observable = false;
-			Tick(f, Event("ivo://x/y#Low", DateTime.UtcNow));
+			DateTime low = DateTime.UtcNow;
+			Tick(f, Event("ivo://x/y#Low", low));
 			Assert.NotNull(Get(f, "c_LastVO"));
 			Tick(f, "");
 			Assert.Empty(db.Plans());
+			// it rises as a message that is no newer comes in: the waiting event is scheduled
 			app.Observable = true;
-			Tick(f, "");
+			Tick(f, Event("ivo://x/y#Again", low));
 			Assert.Null(Get(f, "c_LastVO"));
 			Assert.Equal("Low", ((Plan)db.Plans()[0]).Name);
 			db.Disconnect();

@@ -459,12 +459,13 @@ namespace ALRINO.Scheduler
                         }
 
                         // if no name then discard with aplogies
-                        if (name == "" && msg != "")
+                        if (name == "")
                         {
                             Logger.Log("...rejected by filter with explanation:", LogLevel.Verbose);
                             Logger.Log(msg, LogLevel.Verbose);
 
-                            ntiTray.ShowBalloonTip(5000, c_BalloonInfoTitle, msg, icon);
+                            if (msg != "")
+                                ntiTray.ShowBalloonTip(5000, c_BalloonInfoTitle, msg, icon);
 
                             msg = "";
                             templateName = "";
@@ -590,7 +591,7 @@ namespace ALRINO.Scheduler
                 //////////////////////////////////////////////////////////////////////////////////////
                 // we made it to here when we have a vo event that is new or old that is observable
                 //////////////////////////////////////////////////////////////////////////////////////
-                if (vo == null)
+                if (!scheduleNew)
                 {
                     if (c_LastVO == null)
                     {
@@ -903,9 +904,9 @@ namespace ALRINO.Scheduler
                     do
                     {
                         // read the first 4 bytes to get the message size
-                        bytesRead = c_NetworkStream.Read(lenBytes, 0, 4);
+                        int got = c_NetworkStream.Read(lenBytes, bytesRead, 4 - bytesRead);
 
-                        if (bytesRead == 0)
+                        if (got == 0)
                         {
                             Logger.Log("**Lost TCP Connection! Wait 30 sec...", LogLevel.Brief);
                             ntiTray.ShowBalloonTip(5000, c_BalloonInfoTitle,
@@ -927,11 +928,11 @@ namespace ALRINO.Scheduler
                             // at 878 then skips processing and the outer loop reconnects at 807.
                             break;
                         }
-                        else if (bytesRead < 4)
+                        bytesRead += got;
+                        if (bytesRead < 4)
                         {
-                            // A partial prefix is dropped and the read is retried from the start
-                            // of lenBytes.
-                            Logger.Log("[VO] **Short message, ignore", LogLevel.Verbose);
+                            // A partial prefix is kept and the read goes on for the rest of it.
+                            Logger.Log("[VO] **Short message, read on", LogLevel.Verbose);
                         }
                     }
                     while (bytesRead != 4);
@@ -1113,7 +1114,7 @@ namespace ALRINO.Scheduler
             // The executable is looked up first in ReceiverData, then in system32.
             if (System.IO.File.Exists(c_Conf.Path + "\\ReceiverData\\" + c_Conf.FilterExecutable))
             {
-                task.StartInfo.FileName = c_Conf.FilterExecutable;
+                task.StartInfo.FileName = c_Conf.Path + "\\ReceiverData\\" + c_Conf.FilterExecutable;
             }
             else if (System.IO.File.Exists(Environment.GetEnvironmentVariable("SystemRoot") +
                 "\\system32\\" + c_Conf.FilterExecutable))
@@ -1130,7 +1131,20 @@ namespace ALRINO.Scheduler
             task.StartInfo.RedirectStandardOutput = true;
             task.StartInfo.RedirectStandardError = true;
 
-            task.Start();
+            // A filter that cannot be started rejects the event, as a failing one does.
+            try
+            {
+                task.Start();
+            }
+            catch (Exception err)
+            {
+                string status = "**Filter task could not be started: " + err.Message;
+
+                Logger.Log(status, LogLevel.Brief);
+                ntiTray.ShowBalloonTip(5000, c_BalloonInfoTitle, status, ToolTipIcon.Warning);
+
+                return "";
+            }
 
             System.IO.StreamWriter hInput = task.StandardInput;
             hInput.AutoFlush = true;
@@ -1143,8 +1157,10 @@ namespace ALRINO.Scheduler
             hInput.Write(eventXml);
             hInput.Close();
 
+            // Standard error is read alongside, so a task that fills it cannot block.
+            System.Threading.Tasks.Task<string> errorRead = hError.ReadToEndAsync();
             string output = hOutput.ReadToEnd();
-            string error = hError.ReadToEnd();
+            string error = errorRead.Result;
 
             task.WaitForExit();
 
@@ -1163,6 +1179,7 @@ namespace ALRINO.Scheduler
                 return "";
             }
 
+            task.Close();
             return output;
         }
 
@@ -1178,7 +1195,7 @@ namespace ALRINO.Scheduler
 
             if (System.IO.File.Exists(c_Conf.Path + "\\ReceiverData\\" + c_Conf.PatcherExecutable))
             {
-                task.StartInfo.FileName = c_Conf.PatcherExecutable;
+                task.StartInfo.FileName = c_Conf.Path + "\\ReceiverData\\" + c_Conf.PatcherExecutable;
             }
             else if (System.IO.File.Exists(Environment.GetEnvironmentVariable("SystemRoot") +
                 "\\system32\\" + c_Conf.PatcherExecutable))
@@ -1206,8 +1223,10 @@ namespace ALRINO.Scheduler
             hInput.Write(eventXml);
             hInput.Close();
 
+            // Standard error is read alongside, so a task that fills it cannot block.
+            System.Threading.Tasks.Task<string> errorRead = hError.ReadToEndAsync();
             string output = hOutput.ReadToEnd();
-            string error = hError.ReadToEnd();
+            string error = errorRead.Result;
 
             task.WaitForExit();
 
@@ -1226,6 +1245,7 @@ namespace ALRINO.Scheduler
                 return "";
             }
 
+            task.Close();
             return output;
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace ALRINO.Scheduler
@@ -49,13 +50,13 @@ namespace ALRINO.Scheduler
 			if (M.Count==0)
 				return 0;
 
-			double Value = Convert.ToDouble(M[0].Value);
+			double Value = Convert.ToDouble(M[0].Value, CultureInfo.InvariantCulture);
 
 			if (M.Count>1)
 			{
-				Value+=Convert.ToDouble(M[1].Value)/60;
+				Value+=Convert.ToDouble(M[1].Value, CultureInfo.InvariantCulture)/60;
 				if (M.Count>2)
-					Value+=Convert.ToDouble(M[2].Value)/3600;
+					Value+=Convert.ToDouble(M[2].Value, CultureInfo.InvariantCulture)/3600;
 			}
 			// The sign is applied to the whole sum, so "-10:30" gives -10.5, not -9.5.
 			return Value*minusSign;
@@ -94,7 +95,7 @@ namespace ALRINO.Scheduler
                     f+='0';
             }
 
-            String s = d1.ToString(f);
+            String s = d1.ToString(f, CultureInfo.InvariantCulture);
 
             // Rounding the seconds can give "60", e.g. 59.996 with two digits; that carries into
             // minutes and, at MM=60, into hours. Hours are not wrapped, so 23:59:59.999 can become
@@ -102,7 +103,7 @@ namespace ALRINO.Scheduler
             if (s.Substring(0,2)=="60")
             {
                 d1 = 0;
-                s = d1.ToString(f) ;
+                s = d1.ToString(f, CultureInfo.InvariantCulture) ;
                 MM++;
                 if (MM==60)
                 {
