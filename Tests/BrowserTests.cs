@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
@@ -301,6 +302,19 @@ namespace ALRINO.Tests
 
 				b.Select(prj.Nodes[0], MouseButtons.Right);
 				Assert.Same(b.Get<ContextMenu>("mnuPlan"), b.Tree.ContextMenu);
+				// a deferred plan can't be disabled, and a running one picked next can be stopped
+				p2.Status = Plan.StatusValue.Deferred;
+				p2.Update(false);
+				b.Select(prj.Nodes[1], MouseButtons.Right);
+				Assert.False(b.Get<MenuItem>("mnuDisablePlan").Enabled);
+				p1.Status = Plan.StatusValue.Running;
+				p1.Update(false);
+				b.Select(prj.Nodes[0], MouseButtons.Right);
+				Assert.True(b.Get<MenuItem>("mnuDisablePlan").Enabled);
+				p1.Status = p2.Status = Plan.StatusValue.Pending;
+				p1.Update(false);
+				p2.Update(false);
+				b.Select(prj.Nodes[0], MouseButtons.Right);
 				b.Click("mnuDisablePlan_Click");
 				Assert.Equal(Plan.StatusValue.Disabled, db.Plan(p1.ID).Status);
 				b.Select(prj.Nodes[0]);
@@ -422,6 +436,20 @@ namespace ALRINO.Tests
 				Assert.StartsWith("Database Import", b.Dialogs.Last());
 				Assert.Single(b.Answers);
 				Assert.Single(b.Db.Projects());
+
+				// imports that fail partway still close the file and let the browser refresh again
+				b.Answers.Clear();
+				Timer refresh = b.Get<Timer>("refreshTimer");
+				string badPlan = Temp(".xml"), badAll = Temp(".xml");
+				File.WriteAllText(badPlan, Regex.Replace(File.ReadAllText(plan), "<Priority>[^<]*</Priority>", "<Priority>high</Priority>"));
+				File.WriteAllText(badAll, Regex.Replace(File.ReadAllText(all), "<Priority>[^<]*</Priority>", "<Priority>high</Priority>"));
+				b.Select(b.Tree.Nodes[0]);
+				b.Answers.Enqueue(badPlan); b.Answers.Enqueue("Open");
+				Assert.ThrowsAny<Exception>(() => b.Click("mnuImport_Click"));
+				Assert.True(refresh.Enabled);
+				b.Answers.Enqueue("Yes"); b.Answers.Enqueue(badAll); b.Answers.Enqueue("Open");
+				Assert.ThrowsAny<Exception>(() => b.Click("mnuImportDatabase_Click"));
+				Assert.True(refresh.Enabled);
 			}
 		}
 

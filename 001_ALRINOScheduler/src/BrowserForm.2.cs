@@ -582,9 +582,13 @@ namespace ALRINO.Scheduler
 
             // On cancel, the observation's elements string is left unchanged.
             if (frm.ShowDialog(this) == DialogResult.Cancel)
+            {
+                frm.Dispose();
                 return;
+            }
 
             obs.Elements = frm.DBString;
+            frm.Dispose();
             // The tab is flagged as edited so the change can be saved.
             CurrentTabEditing = true;
 

@@ -343,6 +343,7 @@ namespace ALRINO.Scheduler
 					{
 						mnuAddNewObservation.Enabled = false;
 						mnuAddNewObservation.Text = "Can't add to running Plan";
+						mnuDisablePlan.Enabled = true;
 						mnuDisablePlan.Text = "Stop running plan";
 						mnuResubmit.Enabled = false;
 						mnuResubmit.Text = "Can't resubmit running Plan";
@@ -569,7 +570,9 @@ namespace ALRINO.Scheduler
 					return;
 				}
 			}
-			float importVersion = float.Parse(xmlin.GetAttribute("version"));
+			// A missing or malformed version reads as 0, which no database accepts.
+			float importVersion;
+			float.TryParse(xmlin.GetAttribute("version"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out importVersion);
 			float dbVersion = m_DB.Version;
 			// Accept only a file whose major version matches the database and whose version is not
 			// newer. For example, with the database at 2.10, a file at 2.05 passes, 2.20 is
@@ -643,31 +646,38 @@ namespace ALRINO.Scheduler
 			// Each child of SchedulerData is taken as one user. The loop ends at the closing
 			// SchedulerData tag, and each ImportXml call is expected to leave the reader just
 			// before the next sibling.
-			while(true)
+			try
 			{
-				xmlin.Read();
-				if (xmlin.NodeType == XmlNodeType.EndElement && xmlin.Name == "SchedulerData")
+				while(true)
 				{
-					break;
+					xmlin.Read();
+					if (xmlin.NodeType == XmlNodeType.EndElement && xmlin.Name == "SchedulerData")
+					{
+						break;
+					}
+					User u = new User(m_DB);
+					// CurrentUser is set before ImportXml so that the projects being imported are
+					// attached to this new user.
+					m_DB.CurrentUser = u.ID;
+					u.ImportXml(xmlin);
+					TabPage tp = new TabPage(u.Name);
+					tp.Tag = u;
+					gpUserPanel.TabPages.Add(tp);
 				}
-				User u = new User(m_DB);
-				// CurrentUser is set before ImportXml so that the projects being imported are
-				// attached to this new user.
-				m_DB.CurrentUser = u.ID;
-				u.ImportXml(xmlin);
-				TabPage tp = new TabPage(u.Name);
-				tp.Tag = u;
-				gpUserPanel.TabPages.Add(tp);
+
+				TreeLoadProjectsAndPlans();
 			}
+			finally
+			{
+				// The file is closed and the browser resumes even when an import fails partway
+				xmlin.Close();
 
-			xmlin.Close();
-			TreeLoadProjectsAndPlans();
+				// Resume refresh of BrowserForm's BackGroundRefresh
+				refreshTimer.Enabled = true;
 
-			// Resume refresh of BrowserForm's BackGroundRefresh
-			refreshTimer.Enabled = true;
-
-			Cursor.Current = System.Windows.Forms.Cursors.Default;
-			tvDB.EndUpdate();
+				Cursor.Current = System.Windows.Forms.Cursors.Default;
+				tvDB.EndUpdate();
+			}
 			MessageBox.Show(this, "Database import successful.", "Database Import", MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 		
@@ -687,13 +697,19 @@ namespace ALRINO.Scheduler
 			xmlout.WriteStartDocument();
 			xmlout.WriteComment(" Do not hand edit or create these documents yourself! ");
 			xmlout.WriteStartElement("SchedulerData");
-			xmlout.WriteAttributeString("version", m_DB.Version.ToString("0.00"));
-			m_DB.ExportXml(xmlout);
-			xmlout.WriteEndElement();
-			xmlout.WriteEndDocument();
-			xmlout.Close();
+			xmlout.WriteAttributeString("version", m_DB.Version.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+			try
+			{
+				m_DB.ExportXml(xmlout);
+				xmlout.WriteEndElement();
+				xmlout.WriteEndDocument();
+			}
+			finally
+			{
+				xmlout.Close();
+				Cursor.Current = System.Windows.Forms.Cursors.Default;
+			}
 
-			Cursor.Current = System.Windows.Forms.Cursors.Default;
 			MessageBox.Show(this, "Database export successful.", "Database Export", MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 

@@ -282,7 +282,7 @@ namespace ALRINO.Scheduler
 			xml.WriteStartElement( "SchedulerData" );
 			// The version is written with two decimals, and import compares it by whole part and
 			// by size.
-			xml.WriteAttributeString( "version", m_DB.Version.ToString( "0.00" ) );
+			xml.WriteAttributeString( "version", m_DB.Version.ToString( "0.00", System.Globalization.CultureInfo.InvariantCulture ) );
 
 			switch( type )
 			{
@@ -307,6 +307,9 @@ namespace ALRINO.Scheduler
 					break;
 				}
 				default:
+					xml.Close();
+					Cursor.Current = Cursors.Default;
+					refreshTimer.Enabled = true;
 					return;
 			}
 
@@ -362,7 +365,9 @@ namespace ALRINO.Scheduler
 				}
 			}
 
-			float newver = float.Parse( xml.GetAttribute( "version" ) );
+			// A missing or malformed version reads as 0, which no database accepts.
+			float newver;
+			float.TryParse( xml.GetAttribute( "version" ), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out newver );
 			float thisver = m_DB.Version;
 
 			// A file is accepted only with the same major version and a version no newer than this
@@ -380,130 +385,125 @@ namespace ALRINO.Scheduler
 			tvDB.BeginUpdate();
 
 			TreeNode node = null;
-			while( true )
+			try
 			{
-				// Each Read moves to the next top-level element, and ImportXml is expected to
-				// consume that element's whole subtree. Whitespace-only text is not reported as a
-				// node, so Name checks see element names.
-				xml.Read();
-				if( xml.NodeType == XmlNodeType.EndElement && xml.Name == "SchedulerData" )
+				while( true )
 				{
-					break;
+					// Each Read moves to the next top-level element, and ImportXml is expected to
+					// consume that element's whole subtree. Whitespace-only text is not reported as a
+					// node, so Name checks see element names.
+					xml.Read();
+					if( xml.NodeType == XmlNodeType.EndElement && xml.Name == "SchedulerData" )
+					{
+						break;
+					}
+
+					switch( type )
+					{
+						case NodeType.Project:
+						{
+							// The first element that is not a Plan ends the import, but items imported
+							// before it stay in the database and the tree.
+							if( xml.Name != "Plan" )
+							{
+								MessageBox.Show( "This file does not contain Plan export data.", "Database Import",
+									MessageBoxButtons.OK, MessageBoxIcon.Warning );
+								return;
+							}
+
+							// The record is created first to get a database ID under the parent.
+							// ImportXml then fills in its fields and children, so the node text is
+							// refreshed afterwards.
+							Plan pl = m_DB.AddNewPlan( ((Project)m_SelectedNode.Tag).ID );
+							node = m_SelectedNode.Nodes.Add( pl.Name );
+							node.Tag = pl;
+							pl.ImportXml( xml );
+							node.Text = pl.Name;
+							SetPlanIcon( node );
+
+							//import child nodes - aka Observations
+							ArrayList obs = pl.Observations;
+							foreach( Observation ob in obs )
+							{
+								TreeNode child = node.Nodes.Add( ob.Name );
+								child.Tag = ob;
+								SetObservationIcon( child );
+							}
+
+							break;
+						}
+						case NodeType.Plan:
+						{
+							if( xml.Name != "Observation" )
+							{
+								MessageBox.Show( "This file does not contain Observation export data.", "Database Import",
+									MessageBoxButtons.OK, MessageBoxIcon.Warning );
+								return;
+							}
+
+							Observation ob = m_DB.AddNewObservation( ((Plan)m_SelectedNode.Tag).ID );
+							node = m_SelectedNode.Nodes.Add( ob.Name );
+							node.Tag = ob;
+							// The Sequence given by AddNewObservation is kept so that the imported
+							// Observation takes the next place under this Plan instead of the exported
+							// one.
+							short seq = ob.Sequence;
+							ob.ImportXml( xml );
+							ob.Sequence = seq;
+							// Saves again so the restored Sequence is written back over the value
+							// ImportXml read from the file.
+							ob.Update( true );
+							node.Text = ob.Name;
+							SetObservationIcon( node );
+
+							//import child nodes - aka Images
+							ArrayList imgs = ob.Images;
+							foreach( Image img in imgs )
+							{
+								TreeNode child = node.Nodes.Add( img.Name );
+								child.Tag = img;
+								SetImageIcon( child );
+							}
+
+							break;
+						}
+						case NodeType.Observation:
+						{
+							if( xml.Name != "ImageSet" )
+							{
+								MessageBox.Show( "This file does not contain ImageSet export data.", "Database Import",
+									MessageBoxButtons.OK, MessageBoxIcon.Warning );
+								return;
+							}
+
+							Image im = m_DB.AddNewImage( ((Observation)m_SelectedNode.Tag).ID );
+							node = m_SelectedNode.Nodes.Add( im.Name );
+							node.Tag = im;
+							// Same as for Observations: the ImageSet keeps its new position under this
+							// Observation, not the one in the file.
+							short seq = im.Sequence;
+							im.ImportXml( xml );
+							im.Sequence = seq;
+							im.Update( true );
+							node.Text = im.Name;
+							SetImageIcon( node );
+
+							break;
+						}
+						default:
+							break;
+					}
 				}
 
-				switch( type )
-				{
-					case NodeType.Project:
-					{
-						// The first element that is not a Plan ends the import, but items imported
-						// before it stay in the database and the tree.
-						if( xml.Name != "Plan" )
-						{
-							MessageBox.Show( "This file does not contain Plan export data.", "Database Import",
-								MessageBoxButtons.OK, MessageBoxIcon.Warning );
-							xml.Close();
-							refreshTimer.Enabled = true;
-							Cursor.Current = Cursors.Default;
-							tvDB.EndUpdate();
-							return;
-						}
-
-						// The record is created first to get a database ID under the parent.
-						// ImportXml then fills in its fields and children, so the node text is
-						// refreshed afterwards.
-						Plan pl = m_DB.AddNewPlan( ((Project)m_SelectedNode.Tag).ID );
-						node = m_SelectedNode.Nodes.Add( pl.Name );
-						node.Tag = pl;
-						pl.ImportXml( xml );
-						node.Text = pl.Name;
-						SetPlanIcon( node );
-
-						//import child nodes - aka Observations
-						ArrayList obs = pl.Observations;
-						foreach( Observation ob in obs )
-						{
-							TreeNode child = node.Nodes.Add( ob.Name );
-							child.Tag = ob;
-							SetObservationIcon( child );
-						}
-
-						break;
-					}
-					case NodeType.Plan:
-					{
-						if( xml.Name != "Observation" )
-						{
-							MessageBox.Show( "This file does not contain Observation export data.", "Database Import",
-								MessageBoxButtons.OK, MessageBoxIcon.Warning );
-							xml.Close();
-							refreshTimer.Enabled = true;
-							Cursor.Current = Cursors.Default;
-							tvDB.EndUpdate();
-							return;
-						}
-
-						Observation ob = m_DB.AddNewObservation( ((Plan)m_SelectedNode.Tag).ID );
-						node = m_SelectedNode.Nodes.Add( ob.Name );
-						node.Tag = ob;
-						// The Sequence given by AddNewObservation is kept so that the imported
-						// Observation takes the next place under this Plan instead of the exported
-						// one.
-						short seq = ob.Sequence;
-						ob.ImportXml( xml );
-						ob.Sequence = seq;
-						// Saves again so the restored Sequence is written back over the value
-						// ImportXml read from the file.
-						ob.Update( true );
-						node.Text = ob.Name;
-						SetObservationIcon( node );
-
-						//import child nodes - aka Images
-						ArrayList imgs = ob.Images;
-						foreach( Image img in imgs )
-						{
-							TreeNode child = node.Nodes.Add( img.Name );
-							child.Tag = img;
-							SetImageIcon( child );
-						}
-
-						break;
-					}
-					case NodeType.Observation:
-					{
-						if( xml.Name != "ImageSet" )
-						{
-							MessageBox.Show( "This file does not contain ImageSet export data.", "Database Import",
-								MessageBoxButtons.OK, MessageBoxIcon.Warning );
-							xml.Close();
-							refreshTimer.Enabled = true;
-							Cursor.Current = Cursors.Default;
-							tvDB.EndUpdate();
-							return;
-						}
-
-						Image im = m_DB.AddNewImage( ((Observation)m_SelectedNode.Tag).ID );
-						node = m_SelectedNode.Nodes.Add( im.Name );
-						node.Tag = im;
-						// Same as for Observations: the ImageSet keeps its new position under this
-						// Observation, not the one in the file.
-						short seq = im.Sequence;
-						im.ImportXml( xml );
-						im.Sequence = seq;
-						im.Update( true );
-						node.Text = im.Name;
-						SetImageIcon( node );
-
-						break;
-					}
-					default:
-						break;
-				}
 			}
-
-			xml.Close();
-			refreshTimer.Enabled = true;
-			Cursor.Current = Cursors.Default;
-			tvDB.EndUpdate();
+			finally
+			{
+				// The file is closed and the browser resumes on every way out, a failed import too
+				xml.Close();
+				refreshTimer.Enabled = true;
+				Cursor.Current = Cursors.Default;
+				tvDB.EndUpdate();
+			}
 
 			//open the parent folder and go to the last thing we imported, if the file held any
 			if( node != null )
@@ -666,7 +666,9 @@ namespace ALRINO.Scheduler
 				}
 			}
 
-			float newver = float.Parse( xml.GetAttribute( "version" ) );
+			// A missing or malformed version reads as 0, which no database accepts.
+			float newver;
+			float.TryParse( xml.GetAttribute( "version" ), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out newver );
 			float thisver = m_DB.Version;
 
 			if( Math.Floor( newver ) != Math.Floor( thisver ) || newver > thisver )
@@ -681,55 +683,58 @@ namespace ALRINO.Scheduler
 			Cursor.Current = Cursors.WaitCursor;
 			tvDB.BeginUpdate();
 
-			while( true )
+			try
 			{
-				xml.Read();
-				if( xml.NodeType == XmlNodeType.EndElement && xml.Name == "SchedulerData" )
+				while( true )
 				{
-					break;
+					xml.Read();
+					if( xml.NodeType == XmlNodeType.EndElement && xml.Name == "SchedulerData" )
+					{
+						break;
+					}
+
+					if( xml.Name != "Project" )
+					{
+						MessageBox.Show( "This file does not contain Project export data.", "Database Import",
+							MessageBoxButtons.OK, MessageBoxIcon.Warning );
+						// Projects already imported are kept.
+						return;
+					}
+
+					Project pr = m_DB.AddNewProject();
+					TreeNode node = tvDB.Nodes.Add( pr.Name );
+					node.Tag = pr;
+					pr.ImportXml( xml );
+					node.Text = pr.Name;
+					// Icon 6 marks a disabled Project and 5 an enabled one.
+					if (pr.Disabled)
+					{
+						node.ImageIndex = node.SelectedImageIndex = 6;
+					}
+					else
+					{
+						node.ImageIndex = node.SelectedImageIndex = 5;
+					}
+
+					//import child nodes - aka Plans
+					ArrayList plans = pr.Plans;
+					foreach( Plan pl in plans )
+					{
+						TreeNode child = node.Nodes.Add( pl.Name );
+						child.Tag = pl;
+						SetPlanIcon( child );
+					}
 				}
 
-				if( xml.Name != "Project" )
-				{
-					MessageBox.Show( "This file does not contain Project export data.", "Database Import",
-						MessageBoxButtons.OK, MessageBoxIcon.Warning );
-					// Projects already imported are kept.
-					xml.Close();
-					tvDB.EndUpdate();
-					refreshTimer.Enabled = true;
-					Cursor.Current = Cursors.Default;
-					return;
-				}
-
-				Project pr = m_DB.AddNewProject();
-				TreeNode node = tvDB.Nodes.Add( pr.Name );
-				node.Tag = pr;
-				pr.ImportXml( xml );
-				node.Text = pr.Name;
-				// Icon 6 marks a disabled Project and 5 an enabled one.
-				if (pr.Disabled)
-				{
-					node.ImageIndex = node.SelectedImageIndex = 6;
-				}
-				else
-				{
-					node.ImageIndex = node.SelectedImageIndex = 5;
-				}
-
-				//import child nodes - aka Plans
-				ArrayList plans = pr.Plans;
-				foreach( Plan pl in plans )
-				{
-					TreeNode child = node.Nodes.Add( pl.Name );
-					child.Tag = pl;
-					SetPlanIcon( child );
-				}
 			}
-
-			xml.Close();
-			tvDB.EndUpdate();
-			refreshTimer.Enabled = true;
-			Cursor.Current = Cursors.Default;
+			finally
+			{
+				// The file is closed and the browser resumes on every way out, a failed import too
+				xml.Close();
+				tvDB.EndUpdate();
+				refreshTimer.Enabled = true;
+				Cursor.Current = Cursors.Default;
+			}
 
 			MessageBox.Show( this, "Import successful.", "Database Import", MessageBoxButtons.OK, MessageBoxIcon.Information );
 		}
@@ -778,7 +783,7 @@ namespace ALRINO.Scheduler
 			xml.WriteStartDocument();
 			xml.WriteComment( " Do not hand edit or create these documents yourself! " );
 			xml.WriteStartElement( "SchedulerData" );
-			xml.WriteAttributeString( "version", m_DB.Version.ToString( "0.00" ) );
+			xml.WriteAttributeString( "version", m_DB.Version.ToString( "0.00", System.Globalization.CultureInfo.InvariantCulture ) );
 
 			// Exports the current user with all of their Projects under one SchedulerData root,
 			// using the same version attribute as the other exports.

@@ -357,6 +357,9 @@ namespace ALRINO.Scheduler {
             IDictionary props = new Hashtable();
             
             props["portName"] = "ACPSBrowserIpc";
+            // Only this user's own processes may call in, as the full filter level lets callers
+            // hand over any serialized type.
+            props["authorizedGroup"] = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
 
             m_Channel = new IpcChannel(props, clientProvider, provider);
             ChannelServices.RegisterChannel(m_Channel, false);

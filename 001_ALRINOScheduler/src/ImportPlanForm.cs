@@ -708,7 +708,8 @@ namespace ALRINO.Scheduler
         pr.Description = "Project created from ACP observing plan.";
         pr.Update();
 
-        string last_grp = "";
+        // No folder yet, so the first target starts a plan even when its folder is empty.
+        string last_grp = null;
         Plan TargetPlan =null;
         ResetConstraintsAttributes();
 
