@@ -201,7 +201,6 @@ namespace ALRINO.Tests
 				o.Constraints["MoonAvoid"].SetParamValue(0, 25.5);
 				o.Update(false);
 				Image im = db.AddNewImage(o.ID);
-				im.Name = "";
 				im.Filter = "R";
 				im.ExposureInterval = 60.5f;
 				im.Update(false);

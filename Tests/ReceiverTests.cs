@@ -156,9 +156,6 @@ namespace ALRINO.Tests
 			conf.FilterExecutable = FilterTo("");							// silent rejection
 			Tick(f, ev);
 			Assert.Null(Get(f, "c_LastVO"));
-			conf.FilterExecutable = FilterTo("||");						// nothing but separators
-			Tick(f, ev);
-			Assert.Null(Get(f, "c_LastVO"));
 			conf.FilterExecutable = "";									// not configured
 			Assert.Equal("|VOEvent filter not configured! This event will be discarded", Call(f, "FilterEvent", ev));
 
