@@ -31,7 +31,7 @@ namespace ALRINO.Scheduler
             P = new Xml(dir + "\\Scheduler.exe.xml");
         }
 
-        public Double SunDownAlt { get { return ((ALRINO.Profile.Profile)P).GetValue("engine", "sun down altitude", -12d); } }
+        public Double SunDownAlt { get { return P.GetValue("engine", "sun down altitude", -12d); } }
     }
 
 };
