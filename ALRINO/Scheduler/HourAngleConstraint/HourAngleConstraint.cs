@@ -216,7 +216,7 @@ namespace ALRINO.Scheduler
             //	Run the test as to whether we are OK to GO or need to WAIT
             if ((ha >= l_haEast) && (ha <= l_haWest))
             {
-                double rangeHourAngle = Convert.ToDouble(this.Range24(l_haWest - ha));
+                double rangeHourAngle = Range24(l_haWest - ha);
                 // Solar hours until the hour angle advances by rangeHourAngle sidereal hours; 2.0
                 // sidereal hours gives about 1.9945 solar hours from m_UTC.
                 m_EstimatedTime = m_UTC.AddHours(rangeHourAngle * SIDRATE);	// Constraint will pass HA less SIDRATE hours from now
@@ -226,7 +226,7 @@ namespace ALRINO.Scheduler
             {
                 // Hours until the target reaches the east limit; an ha past the west limit wraps
                 // through 24 to the next crossing.
-                double rangeHourAngle = Convert.ToDouble(this.Range24(l_haEast - ha));
+                double rangeHourAngle = Range24(l_haEast - ha);
                 m_EstimatedTime = m_UTC.AddHours(rangeHourAngle * SIDRATE);	// Constraint will pass HA less SIDRATE hours from now
                 return ConstraintResult.Veto;
             }
