@@ -15,28 +15,8 @@ namespace ACP
         private void Init()
         {
             IConnectionPoint ptr = null;
-            Guid jguid;
-            {
-                byte[] data = new byte[16];
-                data[0] = 0xca;
-                data[1] = 0xf7;
-                data[2] = 0xa5;
-                data[3] = 0xd8;
-                data[4] = 0xf2;
-                data[5] = 0x1c;
-                data[6] = 0xfd;
-                data[7] = 0x4d;
-                data[8] = 0x86;
-                data[9] = 80;
-                data[10] = 0xf6;
-                data[11] = 0x29;
-                data[12] = 0x41;
-                data[13] = 0x58;
-                data[14] = 0x22;
-                data[15] = 9;
-                jguid = new Guid(data);
-            }
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref jguid, out ptr);
+            Guid guid = typeof(__Timer).GUID;
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ptr);
             this.m_ConnectionPoint = ptr;
             this.m_aEventSinkHelpers = new ArrayList();
         }
@@ -65,17 +45,17 @@ namespace ACP
             if (this.m_aEventSinkHelpers != null)
             {
                 int count = this.m_aEventSinkHelpers.Count;
-                int num2 = 0;
+                int i = 0;
                 if (0 < count)
                 {
                     do
                     {
-                        __Timer_SinkHelper helper = (__Timer_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        __Timer_SinkHelper helper = (__Timer_SinkHelper) this.m_aEventSinkHelpers[i];
                         // Only the first sink whose delegate equals the handler is removed; a
                         // handler added twice needs two removals.
                         if ((helper.m_TickDelegate != null) && helper.m_TickDelegate.Equals(handler))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(num2);
+                            this.m_aEventSinkHelpers.RemoveAt(i);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
                             // count was read before RemoveAt, so a value above 1 means other sinks
                             // are still advised and the shared connection point stays open.
@@ -90,9 +70,9 @@ namespace ACP
                             this.m_aEventSinkHelpers = null;
                             return;
                         }
-                        num2++;
+                        i++;
                     }
-                    while (num2 < count);
+                    while (i < count);
                 }
             }
         }
