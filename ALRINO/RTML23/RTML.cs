@@ -229,18 +229,18 @@ namespace ALRINO.RTML23
                         {
 							if ( !rtarg.timefromprevSpecified )
                             {
-								rtarg.timefromprev = ( float ) 0.0;
+								rtarg.timefromprev = 0f;
 								rtarg.timefromprevSpecified = true;
 							}
 							if ( rtarg.timefromprev < 0.0 )
-								rtarg.timefromprev = ( float ) 0.0;
+								rtarg.timefromprev = 0f;
 							if ( !rtarg.tolfromprevSpecified )
                             {
-								rtarg.tolfromprev = ( float ) 0.0;
+								rtarg.tolfromprev = 0f;
 								rtarg.tolfromprevSpecified = true;
 							}
 							if ( rtarg.tolfromprev < 0.0 )
-								rtarg.tolfromprev = ( float ) 0.0;
+								rtarg.tolfromprev = 0f;
 							if ( !rtarg.countSpecified )
                             {
 								rtarg.count = 1;
@@ -250,18 +250,18 @@ namespace ALRINO.RTML23
 								rtarg.count = 1;
 							if ( !rtarg.intervalSpecified )
                             {
-								rtarg.interval = ( float ) 0.0;
+								rtarg.interval = 0f;
 								rtarg.intervalSpecified = true;
 							}
 							if ( rtarg.interval < 0.0 )
-								rtarg.interval = ( float ) 0.0;
+								rtarg.interval = 0f;
 							if ( !rtarg.toleranceSpecified )
                             {
 								rtarg.tolerance = 0.15f * rtarg.interval;
 								rtarg.toleranceSpecified = true;
 							}
 							if ( rtarg.tolerance < 0.0 )
-								rtarg.tolerance = ( float ) 0.0;
+								rtarg.tolerance = 0f;
 							if ( !rtarg.autofocusSpecified )
                             {
 								rtarg.autofocus = false;
@@ -344,32 +344,32 @@ namespace ALRINO.RTML23
 								if ( request.Schedule != null )
                                 {
 									if ( request.Schedule.AirmassSpecified )
-										( ( object[] ) o.Constraints[ "AirMass" ].ParamValue )[ 0 ] = request.Schedule.Airmass;
+										o.Constraints[ "AirMass" ].ParamValue[ 0 ] = request.Schedule.Airmass;
 
 									if ( request.Schedule.AirmassRange != null )
                                     {
-										( ( object[] ) o.Constraints[ "AirmassRange" ].ParamValue )[ 0 ] = request.Schedule.AirmassRange.Maximum;
-										( ( object[] ) o.Constraints[ "AirmassRange" ].ParamValue )[ 1 ] = request.Schedule.AirmassRange.Minimum;
+										o.Constraints[ "AirmassRange" ].ParamValue[ 0 ] = request.Schedule.AirmassRange.Maximum;
+										o.Constraints[ "AirmassRange" ].ParamValue[ 1 ] = request.Schedule.AirmassRange.Minimum;
 									}
 
 									if ( request.Schedule.HorizonSpecified )
-										( ( object[] ) o.Constraints[ "Horizon" ].ParamValue )[ 0 ] = request.Schedule.Horizon;
+										o.Constraints[ "Horizon" ].ParamValue[ 0 ] = request.Schedule.Horizon;
 
 									if ( request.Schedule.HourAngleRange != null )
                                     {
-										( ( object[] ) o.Constraints[ "HourAngle" ].ParamValue )[ 0 ] = request.Schedule.HourAngleRange.East;
-										( ( object[] ) o.Constraints[ "HourAngle" ].ParamValue )[ 1 ] = request.Schedule.HourAngleRange.West;
+										o.Constraints[ "HourAngle" ].ParamValue[ 0 ] = request.Schedule.HourAngleRange.East;
+										o.Constraints[ "HourAngle" ].ParamValue[ 1 ] = request.Schedule.HourAngleRange.West;
 									}
 
 									if ( request.Schedule.Moon != null )
                                     {
 										if ( request.Schedule.Moon.DistanceSpecified && request.Schedule.Moon.WidthSpecified )
                                         {
-											( ( object[] ) o.Constraints[ "MoonAvoid" ].ParamValue )[ 0 ] = request.Schedule.Moon.Distance;
-											( ( object[] ) o.Constraints[ "MoonAvoid" ].ParamValue )[ 1 ] = request.Schedule.Moon.Width;
+											o.Constraints[ "MoonAvoid" ].ParamValue[ 0 ] = request.Schedule.Moon.Distance;
+											o.Constraints[ "MoonAvoid" ].ParamValue[ 1 ] = request.Schedule.Moon.Width;
 										}
 										if ( request.Schedule.Moon.DownSpecified )
-											( ( object[] ) o.Constraints[ "MoonDown" ].ParamValue )[ 0 ] = request.Schedule.Moon.Down;
+											o.Constraints[ "MoonDown" ].ParamValue[ 0 ] = request.Schedule.Moon.Down;
 									}
 
 									if ( request.Schedule.SkyConditionSpecified )
@@ -377,16 +377,16 @@ namespace ALRINO.RTML23
 										switch ( request.Schedule.SkyCondition )
                                         {
 										case RTMLRequestScheduleSkyCondition.Excellent:
-											( ( object[] ) o.Constraints[ "SkyCondition" ].ParamValue )[ 0 ] = ( byte ) 3;
+											o.Constraints[ "SkyCondition" ].ParamValue[ 0 ] = ( byte ) 3;
 											break;
 										case RTMLRequestScheduleSkyCondition.Good:
-											( ( object[] ) o.Constraints[ "SkyCondition" ].ParamValue )[ 0 ] = ( byte ) 2;
+											o.Constraints[ "SkyCondition" ].ParamValue[ 0 ] = ( byte ) 2;
 											break;
 										case RTMLRequestScheduleSkyCondition.Fair:
-											( ( object[] ) o.Constraints[ "SkyCondition" ].ParamValue )[ 0 ] = ( byte ) 1;
+											o.Constraints[ "SkyCondition" ].ParamValue[ 0 ] = ( byte ) 1;
 											break;
 										case RTMLRequestScheduleSkyCondition.Poor:
-											( ( object[] ) o.Constraints[ "SkyCondition" ].ParamValue )[ 0 ] = ( byte ) 0;
+											o.Constraints[ "SkyCondition" ].ParamValue[ 0 ] = ( byte ) 0;
 											break;
 										default:
 											break;
@@ -409,7 +409,7 @@ namespace ALRINO.RTML23
 										if ( pic.countSpecified )
 											i.RepeatCount = ( short ) pic.count;
 										else
-											i.RepeatCount = ( short ) 1;
+											i.RepeatCount = 1;
 
 										if ( pic.autostackSpecified && i.RepeatCount > 1 )
 											i.AutoStack = pic.autostack;
@@ -418,7 +418,7 @@ namespace ALRINO.RTML23
 
 										i.Binning = ( short ) pic.Binning;
 										if ( i.Binning == 0 )
-											i.Binning = ( short ) 1;
+											i.Binning = 1;
 
 										i.Filter = pic.Filter;
 
