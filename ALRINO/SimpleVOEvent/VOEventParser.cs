@@ -489,7 +489,7 @@ namespace ALRINO.SimpleVOEvent
 				if (_Author != null) return true;
 				try
 				{
-					VOEvent.Author a = (VOEvent.Author)_VO.Who.Author;
+					VOEvent.Author a = _VO.Who.Author;
 					this._Author = new Author(
 						(_VO.Who.AuthorIVORN != null) ? _VO.Who.AuthorIVORN.Value : "",
 						(a != null && a.title != null) ? a.title : "",
@@ -788,7 +788,7 @@ namespace ALRINO.SimpleVOEvent
 				// see: http://en.wikipedia.org/wiki/Julian_day
 				// and: http://en.wikipedia.org/wiki/DateTime
 				// based on this test: JD 2451544.5 (http://aa.usno.navy.mil/data/docs/JulianDate.php) == 2000-01-01T00:00:00Z  (.NET Tick 630822816000000000)
-				long ticks = (long)(6.30822816E17 + 8.64E11 * (jd - 2451544.5));
+				long ticks = (long)(6.30822816E17 + TimeSpan.TicksPerDay * (jd - 2451544.5));
 				_ObsDate = new DateTime(ticks, DateTimeKind.Utc);
 				return true;
 			}
@@ -825,7 +825,7 @@ namespace ALRINO.SimpleVOEvent
 				if (_WhoRef != null) return true;
 				try
 				{
-					VOEvent.Reference r = (VOEvent.Reference)_VO.Who.Reference;
+					VOEvent.Reference r = _VO.Who.Reference;
 					_WhoRef = new Reference(
 						(r.name != null) ? r.name : "",
 						(r.type != null) ? r.type : "",
@@ -869,7 +869,7 @@ namespace ALRINO.SimpleVOEvent
 				if (_HowRef != null) return true;
 				try
 				{
-					VOEvent.Reference r = (VOEvent.Reference)_VO.How.Reference;
+					VOEvent.Reference r = _VO.How.Reference;
 					_HowRef = new Reference(
 						(r.name != null) ? r.name : "",
 						(r.type != null) ? r.type : "",
@@ -945,17 +945,17 @@ namespace ALRINO.SimpleVOEvent
 					{
 						return false;
 					}
-					ParameterGroup[] _PGs = new ParameterGroup[_VO.What.Group.Length];
-					for (int i = 0; i < _PGs.Length; i++)
+					ParameterGroup[] groups = new ParameterGroup[_VO.What.Group.Length];
+					for (int i = 0; i < groups.Length; i++)
 					{
-						_PGs[i] = new ParameterGroup(
+						groups[i] = new ParameterGroup(
 							(_VO.What.Group[i].name != null) ? _VO.What.Group[i].name : "",
 							(_VO.What.Group[i].type != null) ? _VO.What.Group[i].type : "",
 							(_VO.What.Group[i].Description != null) ? _VO.What.Group[i].Description[0].Value : "",
 							this.ConvertParams(_VO.What.Group[i].Param)
 						);
 					}
-					this._ParamGrps = _PGs;
+					this._ParamGrps = groups;
 					return true;
 				}
 				catch (Exception)
@@ -997,7 +997,7 @@ namespace ALRINO.SimpleVOEvent
 						// The cite enum's name is stored, e.g. "followup". A null EventIVORN array
 						// throws and reads as no citations, but then _Cites is already allocated,
 						// so the next call returns true.
-						_Cites[i] = new Citation((eids[i].cite).ToString(), eids[i].Value);
+						_Cites[i] = new Citation(eids[i].cite.ToString(), eids[i].Value);
 					}
 					return true;
 				}
@@ -1037,7 +1037,7 @@ namespace ALRINO.SimpleVOEvent
 						bool probEx = infs[i].probabilitySpecified;
 						// NaN stands in when there is no probability. The Probability getter
 						// throws rather than return it.
-						float prob = (probEx) ? (float)infs[i].probability : float.NaN;
+						float prob = (probEx) ? infs[i].probability : float.NaN;
 						_Infs[i] = new Inference(
 							probEx,
 							prob,
@@ -1068,10 +1068,10 @@ namespace ALRINO.SimpleVOEvent
 			// Returns null, not an empty array, for absent input. Callers rely on this to report
 			// "not found". Null string fields become "".
 			if (p == null) return null;
-			Parameter[] _Ps = new Parameter[p.Length];
-			for (int i = 0; i < _Ps.Length; i++)
+			Parameter[] parameters = new Parameter[p.Length];
+			for (int i = 0; i < parameters.Length; i++)
 			{
-				_Ps[i] = new Parameter(
+				parameters[i] = new Parameter(
 					(p[i].name != null) ? p[i].name : "",
 					(p[i].ucd != null) ? p[i].ucd : "",
 					(p[i].value != null) ? p[i].value : "",
@@ -1079,7 +1079,7 @@ namespace ALRINO.SimpleVOEvent
 					(p[i].url != null) ? p[i].url : ""
 				);
 			}
-			return _Ps;
+			return parameters;
 		}
 		
 		// callbacks
