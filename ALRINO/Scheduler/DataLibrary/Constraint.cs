@@ -48,7 +48,7 @@ namespace ALRINO.Scheduler
             // Up to 10 attempts, 500 ms apart (about 5 s at most), to ride out a busy database.
             // Every failure is swallowed, so after the last one only the generic exception below
             // remains.
-            for (int TryNum = 0; TryNum < 10; TryNum++)
+            for (int TryNum = 0; TryNum < Database.RETRY_COUNT; TryNum++)
             {
                 try
                 {
@@ -87,7 +87,7 @@ namespace ALRINO.Scheduler
                         QueryResults.Close();
                     QueryResults = null;
 
-                    System.Threading.Thread.Sleep(500);
+                    System.Threading.Thread.Sleep(Database.RETRY_DELAY);
                     continue;
                 }
             }

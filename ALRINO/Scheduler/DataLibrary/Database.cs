@@ -64,7 +64,7 @@ namespace ALRINO.Scheduler
 	// Constant representing the DB version being used.  If more tables or columns are added,
 	// This constant must be incremented.
 
-		private const float REQ_VERSION		= (float)1.8;
+		private const float REQ_VERSION		= 1.8f;
 		// The key whose InstallPath value the engine writes and ConnectNoConstraints reads.
 		public const	string RegistryKey		= @"Software\Telvetia\ACP Scheduler";
 		public const	int RETRY_COUNT			= 10;
@@ -169,14 +169,14 @@ namespace ALRINO.Scheduler
 				throw new Exception("Database version mismatch");
 			}
 			// Assume "user 0" if there are no users defined
-			ArrayList x = Users();
-			if (x.Count == 0)
+			ArrayList users = Users();
+			if (users.Count == 0)
 			{
 				m_CurrentUserID = 0;
 			}
 			else
 			{
-				m_CurrentUserID = ((User)x[0]).ID;
+				m_CurrentUserID = ((User)users[0]).ID;
 			}
 			m_Transaction = null;
 		}
@@ -701,8 +701,7 @@ namespace ALRINO.Scheduler
 			// throws on an empty table.
 			int NewID = (int) SafeExecuteScalar(m_CMD);
 			m_CMD.CommandText = "SELECT * FROM " + table + " WHERE ID = " + NewID + ";";
-			OleDbDataReader DR = SafeReadOneRow(m_CMD);
-			return DR;
+			return SafeReadOneRow(m_CMD);
 		}
 
 		/// <summary>
@@ -739,8 +738,7 @@ namespace ALRINO.Scheduler
 
 		public User AddNewUser()
 		{
-			User usr = new User(this);
-			return usr;
+			return new User(this);
 		}
 
 		public Project AddNewProject()
@@ -984,7 +982,7 @@ namespace ALRINO.Scheduler
 				NumUsers++;
 				// The result is unused. The call is made only for its side effects when a User is
 				// built.
-				User U = this.User(u);	// Force update of max priority for specific user
+				this.User(u);	// Force update of max priority for specific user
 
 				// Get the user's plan priority stats for Pending or Deferred plans.
 				m_CMD.CommandType = CommandType.StoredProcedure;
@@ -1411,7 +1409,6 @@ namespace ALRINO.Scheduler
 
 		public object SafeExecuteScalar(OleDbCommand C)
 		{
-			object r;
 			string LastErrorMsg = "";
 
 			for (int i=0; i<RETRY_COUNT; i++)
@@ -1420,8 +1417,7 @@ namespace ALRINO.Scheduler
 				{
 					// A null result (no rows) is returned as-is. Callers that cast it with (int)
 					// or (float) assume at least one row.
-					r = C.ExecuteScalar();
-					return r;
+					return C.ExecuteScalar();
 				}
 				catch (Exception Err)
 				{	// General exception guard, in case the connection to the database
@@ -1445,8 +1441,7 @@ namespace ALRINO.Scheduler
 					// Every failure is retried, including SQL errors that will never succeed. With
 					// a non-idempotent statement, a retry after a partial success could apply the
 					// change twice.
-					int r = C.ExecuteNonQuery();
-					return r;
+					return C.ExecuteNonQuery();
 				}
 				catch (Exception Err)
 				{	// General exception guard, in case the connection to the database
@@ -1461,8 +1456,8 @@ namespace ALRINO.Scheduler
 
         public bool ReadDateTime(OleDbDataReader D, int Field, out DateTime dt)
         {
-            object thingy = D.GetValue(Field);
-            if (thingy == System.DBNull.Value)
+            object value = D.GetValue(Field);
+            if (value == System.DBNull.Value)
             {
                 // On NULL, dt is set to the current UTC time only because an out parameter must be
                 // assigned. Callers should use the returned flag.
@@ -1470,7 +1465,7 @@ namespace ALRINO.Scheduler
                 return false;
             }
 
-            dt = (DateTime)thingy;
+            dt = (DateTime)value;
             return true;
         }
 
@@ -1580,7 +1575,6 @@ namespace ALRINO.Scheduler
 			}
 		} // CreateExtensionTable
 
-		#region Nested type: ChangeTypeValue
 		[Serializable()]
 		// Used by ChangeEventArgs structure to tell the event handler what type of change to process.
 		public enum ChangeTypeValue
@@ -1592,8 +1586,7 @@ namespace ALRINO.Scheduler
 			/// </summary>
 			Modification = 3
 		};
-		#endregion
-		#region Nested type: ObjectTypeValue
+
 		[Serializable()]
 		// Used by ChangeEventArgs structure to tell the event handler what object was added, deleted, or changed.
 		public enum ObjectTypeValue
@@ -1604,6 +1597,5 @@ namespace ALRINO.Scheduler
 			Observation = 3,
 			Image = 4
 		};
-		#endregion
 	}
 }
