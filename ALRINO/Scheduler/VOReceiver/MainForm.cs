@@ -265,7 +265,7 @@ namespace ALRINO.Scheduler
                                 "Stopped receiving messages from broker, reconnecting.", ToolTipIcon.Warning);
 
                             // The connection is closed and nulled so that the new listener thread
-                            // opens a fresh one at 807 instead of reusing this socket.
+                            // opens a fresh one instead of reusing this socket.
                             try
                             {
                                 if (c_NetworkStream != null)
@@ -292,7 +292,7 @@ namespace ALRINO.Scheduler
                         }
 
                         // Restarts are counted only while consecutive. A tick that finds the
-                        // listener healthy resets the count at 306.
+                        // listener healthy resets the count.
                         if (c_ListenerRestarts < c_MaxListenerRestarts)
                         {
                             Logger.Log("  (restart attempt " + c_ListenerRestarts + ")", LogLevel.Debug);
@@ -525,8 +525,8 @@ namespace ALRINO.Scheduler
                             // to altitude
                             //////////////////////////////////////////////////////////////////////////
                             runStr += "but it is not yet observable.";
-                            // The event stays in c_LastVO, and later ticks re-check it at 543
-                            // until it becomes observable or too old.
+                            // The event stays in c_LastVO, and later ticks re-check it until it
+                            // becomes observable or too old.
                             ntiTray.ShowBalloonTip(5000, c_BalloonAlertTitle, runStr, ToolTipIcon.Info);
                             if (c_Conf.EnableEmailAlerts)
                                 c_App.SendEmail(c_BalloonAlertTitle, runStr);
@@ -925,7 +925,7 @@ namespace ALRINO.Scheduler
                             Thread.Sleep(30000);
                             Logger.Log("Retrying...", LogLevel.Brief);
                             // This break leaves the length loop with c_TcpClient null. The check
-                            // at 878 then skips processing and the outer loop reconnects at 807.
+                            // below then skips processing and the outer loop reconnects.
                             break;
                         }
                         bytesRead += got;
@@ -1363,7 +1363,7 @@ namespace ALRINO.Scheduler
             double utTicks = dt.Ticks - 630822816000000000.0;
             
             // ut ticks -> julian date
-            double julianDate = 2451544.5 + (utTicks / 864000000000.0);
+            double julianDate = 2451544.5 + (utTicks / TimeSpan.TicksPerDay);
 
             return julianDate;
         }
@@ -1383,13 +1383,12 @@ namespace ALRINO.Scheduler
 
         private double _sphDist(double a1, double d1, double a2, double d2)
         {
-            double DEGREES = DEGRAD;
             // RA arrives in hours, and 15 degrees per hour converts it before the conversion to
             // radians.
-            double a1rad = 15 * DEGREES * a1;
-            double a2rad = 15 * DEGREES * a2;
-            double d1rad = DEGREES * d1;
-            double d2rad = DEGREES * d2;
+            double a1rad = 15 * DEGRAD * a1;
+            double a2rad = 15 * DEGRAD * a2;
+            double d1rad = DEGRAD * d1;
+            double d2rad = DEGRAD * d2;
             double[] p1 = _equ2usr(a1rad, d1rad);
             double[] p2 = _equ2usr(a2rad, d2rad);
 

@@ -194,9 +194,7 @@ namespace ALRINO.Scheduler
 		[PropertyOrder(53)]
 		public int BrokerPort 
 		{
-			// The cast keeps the int overload of GetValue, so the stored text is read back as an
-			// integer.
-			get { return P.GetValue(m_sectRcvr, "broker port", (int)8099); }
+			get { return P.GetValue(m_sectRcvr, "broker port", 8099); }
 			set { P.SetValue(m_sectRcvr, "broker port", value); }
 		}
 
