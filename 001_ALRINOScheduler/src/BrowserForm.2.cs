@@ -239,11 +239,10 @@ namespace ALRINO.Scheduler
 		private void tvDB_BeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
 		{
 			NodeType type = GetNodeType(e.Node);
-			var type0 = type;
 			Regex re;
 			int repeatCount;
 
-			switch (type0)
+			switch (type)
 			{
 				case NodeType.Observation:
 					repeatCount = ((Observation) e.Node.Tag).SetCount;
@@ -369,15 +368,15 @@ namespace ALRINO.Scheduler
 							// A True/False constraint has no input field, so being checked is
 							// itself the value.
 							case "True/False":
-								((object[]) constr.ParamValue)[0] = true;
+								constr.ParamValue[0] = true;
 								break;
 							case "Sky":
-								((object[]) constr.ParamValue)[0] = cbSkyCondition.SelectedValue;
+								constr.ParamValue[0] = cbSkyCondition.SelectedValue;
 								break;
 							default:
 								try
 								{
-									((object[]) constr.ParamValue)[0] = Convert.ChangeType(txtConstraint1.Text, constr.ParamType[0]);
+									constr.ParamValue[0] = Convert.ChangeType(txtConstraint1.Text, constr.ParamType[0]);
 								}
 								catch
 								{
@@ -396,12 +395,12 @@ namespace ALRINO.Scheduler
 							switch (constr.ParamTypeString[0])
 						{
 							case "True/False":
-								((object[]) constr.ParamValue)[1] = true;
+								constr.ParamValue[1] = true;
 								break;
 							default:
 								try
 								{
-									((object[]) constr.ParamValue)[1]= Convert.ChangeType(txtConstraint2.Text, constr.ParamType[1]);
+									constr.ParamValue[1]= Convert.ChangeType(txtConstraint2.Text, constr.ParamType[1]);
 								}
 								catch
 								{
@@ -415,9 +414,9 @@ namespace ALRINO.Scheduler
 						// not checked so clear the params
 					else
 					{
-						((object[]) constr.ParamValue)[0]= null;
+						constr.ParamValue[0]= null;
 						if (constr.ParamName.Length > 1)
-							((object[]) constr.ParamValue)[1]= null;
+							constr.ParamValue[1]= null;
 					}
 				}
 
@@ -441,30 +440,28 @@ namespace ALRINO.Scheduler
 		// or unchecked
 		private void clbConstraints_ItemCheck(object sender, System.Windows.Forms.ItemCheckEventArgs e)
 		{
-			var args = new System.EventArgs();
-			
 			// The page is marked as changed only on a real toggle, never on the synthetic call
 			// made when the selection moves.
 			if (e.CurrentValue != e.NewValue) 
-				MainForm_FieldChanged(sender, args);
+				MainForm_FieldChanged(sender, new System.EventArgs());
 
 			// Get the constraint we're currently checking
 			var constr = (Constraint) clbConstraints.Items[e.Index];
 
 			if (e.NewValue == CheckState.Checked)
 			{
-				if (constr.ParamTypeString[0] == ("True/False"))
+				if (constr.ParamTypeString[0] == "True/False")
 				{
 					lblConstraint1.Visible = false;
 					lblConstType1.Visible = false;
 					txtConstraint1.Visible = false;
 					cbSkyCondition.Visible = false;
 				}
-				else if (constr.ParamTypeString[0] == ("Sky"))
+				else if (constr.ParamTypeString[0] == "Sky")
 				{
 					// load Sky combobox
 					if(constr.Active)
-						cbSkyCondition.SelectedValue = Convert.ToInt32(((object[]) constr.ParamValue)[0]);
+						cbSkyCondition.SelectedValue = Convert.ToInt32(constr.ParamValue[0]);
 					else
 						cbSkyCondition.SelectedValue = Convert.ToInt32(SkyConditionValue.Good);
 
@@ -477,7 +474,7 @@ namespace ALRINO.Scheduler
 				{
 					// set the text fields
 					if(constr.Active)
-						txtConstraint1.Text = ((object[]) constr.ParamValue)[0].ToString();
+						txtConstraint1.Text = constr.ParamValue[0].ToString();
 					else
 						txtConstraint1.Text = "";
 					lblConstraint1.Text = constr.ParamName[0];
@@ -491,7 +488,7 @@ namespace ALRINO.Scheduler
 				}
 
 				if (constr.ParamName.Length > 1)
-					if (constr.ParamTypeString[0] == ("True/False"))
+					if (constr.ParamTypeString[0] == "True/False")
 				{
 					lblConstraint2.Visible = false;
 					lblConstType2.Visible = false;
@@ -501,7 +498,7 @@ namespace ALRINO.Scheduler
 				{
 					// set the text fields
 					if(constr.Active)
-						txtConstraint2.Text = ((object[]) constr.ParamValue)[1].ToString();
+						txtConstraint2.Text = constr.ParamValue[1].ToString();
 					else
 						txtConstraint2.Text = "";
 					lblConstraint2.Text = constr.ParamName[1];
@@ -539,8 +536,7 @@ namespace ALRINO.Scheduler
 			{
 				lblRA.Visible       = txtRA.Visible = false;
 				lblDec.Visible      = txtDec.Visible = false;
-				var node = (TreeNode) tvDB.SelectedNode;
-				var obs = (Observation) node.Tag;
+				var obs = (Observation) tvDB.SelectedNode.Tag;
 				obs.Elements        = "";
                 btnObsEditEph.Visible = false;
 				txtPlanet.Visible = true;
@@ -552,8 +548,7 @@ namespace ALRINO.Scheduler
 				lblDec.Visible      = txtDec.Visible = false;
 				txtPlanet.Visible = false;
                 btnObsEditEph.Visible = true;
-				var node = (TreeNode) tvDB.SelectedNode;
-				var obs = (Observation) node.Tag;
+				var obs = (Observation) tvDB.SelectedNode.Tag;
 				obs.Planet          = "";
 				chkOrbitalTracking.Visible = true;
 			}
@@ -561,8 +556,7 @@ namespace ALRINO.Scheduler
 			{
 				lblRA.Visible       = txtRA.Visible = true;
 				lblDec.Visible      = txtDec.Visible = true;
-				var node = (TreeNode) tvDB.SelectedNode;
-				var obs = (Observation) node.Tag;
+				var obs = (Observation) tvDB.SelectedNode.Tag;
 				obs.Elements        = "";
 				txtElements.Visible = false;
                 btnObsEditEph.Visible = false;
@@ -670,7 +664,7 @@ namespace ALRINO.Scheduler
 				}
 				else
 				{
-                    tabBrowse.SelectedIndex = 0;
+                    tabBrowse.SelectedIndex = (int)NodeType.Root;
 					blockerBar1.Title = "ACP Scheduler";
 					tvDB.ContextMenu = null;
 					gpUserPanel.ContextMenu = null;

@@ -212,8 +212,8 @@ namespace ALRINO.Scheduler
 					CheckAfterBinding(txtTFP_Validate, txtTFP);
 					CheckAfterBinding(txtTol_Validate, txtTol);
 
-					chkAutoFocus.DataBindings.Clear()
-						;chkAutoFocus.DataBindings.Add("Checked", obs, "AutoFocus");
+					chkAutoFocus.DataBindings.Clear();
+					chkAutoFocus.DataBindings.Add("Checked", obs, "AutoFocus");
 					chkImmAftPrev.DataBindings.Clear();
 					chkImmAftPrev.DataBindings.Add("Checked", obs, "ImmediatelyAfterPrevious");
 					chkOrbitalTracking.DataBindings.Clear();

@@ -820,7 +820,7 @@ namespace ALRINO.Scheduler
 				gpUserPanel.TabPages.Remove( page );
 
 				tvDB.Nodes.Clear();
-				tabBrowse.SelectedIndex = 0;
+				tabBrowse.SelectedIndex = (int)NodeType.Root;
 				blockerBar1.Title = "ACP Scheduler";
 				tvDB.ContextMenu = null;
 				gpUserPanel.ContextMenu = null;
@@ -873,11 +873,11 @@ namespace ALRINO.Scheduler
 			}
 
 			int id = ((Project)m_SelectedNode.Tag).ID;
-			string dl = getFolder("Project");
-			if(dl == "-") return;
+			string folder = getFolder("Project");
+			if(folder == "-") return;
 
 			m_SelectedNode.Collapse();
-			m_DB.SetFoldersForObject(id, "Project", dl);
+			m_DB.SetFoldersForObject(id, "Project", folder);
 		}
 
 		private void mnuPlanFolder_Click(object sender, System.EventArgs e)
@@ -889,11 +889,11 @@ namespace ALRINO.Scheduler
 				return;
 			
 			int id = ((Plan)m_SelectedNode.Tag).ID;
-			string dl = getFolder("Plan");
-			if(dl == "-") return;
+			string folder = getFolder("Plan");
+			if(folder == "-") return;
 
 			m_SelectedNode.Collapse();
-			m_DB.SetFoldersForObject(id, "Plan", dl);
+			m_DB.SetFoldersForObject(id, "Plan", folder);
 		}
 
 		private void mnuObservationFolder_Click(object sender, System.EventArgs e)
@@ -905,12 +905,12 @@ namespace ALRINO.Scheduler
 				return;
 
 			int id = ((Observation)m_SelectedNode.Tag).ID;
-			string dl = getFolder("Observation");
-			if(dl == "-") return;
+			string folder = getFolder("Observation");
+			if(folder == "-") return;
 
 			// ImageSet objects already loaded under this node are refreshed so they show the new
 			// folder from the database.
-			m_DB.SetFoldersForObject(id, "Observation", dl);
+			m_DB.SetFoldersForObject(id, "Observation", folder);
 
 			foreach( TreeNode im in m_SelectedNode.Nodes )
 			{
@@ -963,17 +963,17 @@ namespace ALRINO.Scheduler
 					switch( cn.ParamTypeString[0] )
 					{
 						case "True/False":
-							((object[])(cn.ParamValue))[0] = true;
+							cn.ParamValue[0] = true;
 							break;
 
 						case "Sky":
-							((object[])(cn.ParamValue))[0] = cbSkyCondition.SelectedValue;
+							cn.ParamValue[0] = cbSkyCondition.SelectedValue;
 							break;
 
 						default:
 							try
 							{
-								((object[])(cn.ParamValue))[0] = Convert.ChangeType( txtConstraint1.Text, cn.ParamType[0] );
+								cn.ParamValue[0] = Convert.ChangeType( txtConstraint1.Text, cn.ParamType[0] );
 							}
 							catch
 							{
@@ -996,13 +996,13 @@ namespace ALRINO.Scheduler
 						switch( cn.ParamTypeString[0] )
 						{
 							case "True/False":
-								((object[])(cn.ParamValue))[1] = true;
+								cn.ParamValue[1] = true;
 								break;
 
 							default:
 								try
 								{
-									((object[])(cn.ParamValue))[1] = Convert.ChangeType( txtConstraint2.Text, cn.ParamType[1] );
+									cn.ParamValue[1] = Convert.ChangeType( txtConstraint2.Text, cn.ParamType[1] );
 								}
 								catch
 								{
@@ -1019,10 +1019,10 @@ namespace ALRINO.Scheduler
 				}
 				else
 				{
-					((object[])(cn.ParamValue))[0] = null;
+					cn.ParamValue[0] = null;
 					if( cn.ParamName.Length > 1 )
 					{
-						((object[])(cn.ParamValue))[1] = null;
+						cn.ParamValue[1] = null;
 					}
 
 				}

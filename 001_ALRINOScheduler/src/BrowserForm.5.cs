@@ -41,9 +41,9 @@ namespace ALRINO.Scheduler
 	{
 	    bool canSave = false;
 	    
-	    if (tabBrowse.SelectedIndex != 0 && tabBrowse.SelectedIndex != 5)
+	    if (tabBrowse.SelectedIndex != (int)NodeType.Root && tabBrowse.SelectedIndex != 5)
 	    {
-		TreeNode cur_node = (tvDB as TreeView).SelectedNode;
+		TreeNode cur_node = tvDB.SelectedNode;
 		if (cur_node != null)
 		{
 		    canSave = CurrentTabEditing;
@@ -64,15 +64,15 @@ namespace ALRINO.Scheduler
 	    
 	    switch (tabBrowse.SelectedIndex)
 	    {
-		case(1):        // projects
+		case (int)NodeType.Project:
 		    btnSaveProject.Enabled = canSave;
 		    break;
 		    
-		case(2):        // plans
+		case (int)NodeType.Plan:
 		{
 		    // Tabs 2 to 4 read SelectedNode.Tag without a null check, so they expect a node to be
 		    // selected.
-		    Plan cp = (Plan)(tvDB as TreeView).SelectedNode.Tag;
+		    Plan cp = (Plan)tvDB.SelectedNode.Tag;
 		    chkBestEfforts.Enabled = ((cp.ObservationCount > 1) || (cp.FirstObservationSetCount > 1));
 		    // An edit to a running plan, or to anything under one, shows a warning balloon and
 		    // keeps Save disabled.
@@ -97,9 +97,9 @@ namespace ALRINO.Scheduler
 		}
 		break;
 		
-		case(3):        // observations
+		case (int)NodeType.Observation:
 		{
-		    Observation cp = (Observation)(tvDB as TreeView).SelectedNode.Tag;
+		    Observation cp = (Observation)tvDB.SelectedNode.Tag;
 		    // Sequence 0 is the first observation, which has no previous one to follow, so the
 		    // follow-on and timing fields are hidden.
 		    if (cp.Sequence == 0)
@@ -139,8 +139,8 @@ namespace ALRINO.Scheduler
 		}
 		break;
 		
-		case(4):        // images
-		    if (canSave && ((Image)(tvDB as TreeView).SelectedNode.Tag).Observation.Plan.Status == Plan.StatusValue.Running)
+		case (int)NodeType.ImageSet:
+		    if (canSave && ((Image)tvDB.SelectedNode.Tag).Observation.Plan.Status == Plan.StatusValue.Running)
 		    {
 			ShowBalloon(btnSaveImage, "Can't change ImageSet in running Plan", "Schedule Database", SystemIcons.Warning);
 			btnSaveImage.Enabled = false;
@@ -180,7 +180,7 @@ namespace ALRINO.Scheduler
 		    chkHotPix.Enabled = (! chkDarkFrame.Checked);
 		    break;
 		
-		case(5):	// Users
+		case 5:	// Users
 		    btnSaveUser.Enabled = canSave;
 		    break;
 	    }
@@ -217,44 +217,44 @@ namespace ALRINO.Scheduler
 				    	    
 	    	switch (ceArgs.ChangeType)
 	    	{
-		    case (Database.ChangeTypeValue.Addition):
+		    case Database.ChangeTypeValue.Addition:
 			break;
 
-		    case (Database.ChangeTypeValue.Deletion):
+		    case Database.ChangeTypeValue.Deletion:
 			sn = TreeFindEventNode(ceArgs);
 			if (sn == null)
 			    break;
 			// TreeDeleteSelectedNode works on the selection, so the found node is selected first
 			// and m_SelectedNode is kept in step.
-			m_SelectedNode = (tvDB as TreeView).SelectedNode = sn;
+			m_SelectedNode = tvDB.SelectedNode = sn;
 			TreeDeleteSelectedNode();
 			forceRedraw = true;
 			break;
 
-		    case (Database.ChangeTypeValue.Modification):
+		    case Database.ChangeTypeValue.Modification:
 		    	sn = TreeFindEventNode(ceArgs);
 			if (sn == null)
 			    break;
 			switch (ceArgs.ObjectType)
 			{
-			    case (Database.ObjectTypeValue.Project):
+			    case Database.ObjectTypeValue.Project:
 				Project gProject = (Project)sn.Tag;
 				gProject.Refresh();
 				forceRedraw = true;
 				break;
-			    case (Database.ObjectTypeValue.Plan):
+			    case Database.ObjectTypeValue.Plan:
 				Plan gPlan = (Plan)sn.Tag;
 				gPlan.Refresh();
 				SetPlanIcon(sn);
 				forceRedraw = true;
 				break;
-			    case (Database.ObjectTypeValue.Observation):
+			    case Database.ObjectTypeValue.Observation:
 				Observation gObs = (Observation)sn.Tag;
 				gObs.Refresh();
 				SetObservationIcon(sn);
 				forceRedraw = true;
 				break;
-			    case (Database.ObjectTypeValue.Image):
+			    case Database.ObjectTypeValue.Image:
 				Image gImage = (Image)sn.Tag;
 				gImage.Refresh();
 				SetImageIcon(sn);
@@ -309,7 +309,7 @@ namespace ALRINO.Scheduler
 	
 	private void TreeBalloon(string Text, string Caption, Icon Icon)
 	{
-	    Rectangle B = (tvDB as TreeView).SelectedNode.Bounds;
+	    Rectangle B = tvDB.SelectedNode.Bounds;
 	    // Centre of the selected node, e.g. bounds at (10,40) sized 100x16 give (60,48) before
 	    // conversion to screen.
 	    Point P = B.Location + new Size(B.Width/2, B.Height/2);
@@ -322,25 +322,25 @@ namespace ALRINO.Scheduler
 	{
 	    get
 	    {
-		TreeNode n = (tvDB as TreeView).SelectedNode;
+		TreeNode n = tvDB.SelectedNode;
 		// The user tab does not depend on the tree, so it is checked even when no node is
 		// selected.
-		if (((object)n == null) && (tabBrowse.SelectedIndex != 5))
+		if ((n == null) && (tabBrowse.SelectedIndex != 5))
 		    return false;
 		
 		switch (tabBrowse.SelectedIndex)
 		{
-		    case (0):
+		    case (int)NodeType.Root:
 			return false;
-		    case (1):
+		    case (int)NodeType.Project:
 			return ((Project)n.Tag).Editing;
-		    case (2):
+		    case (int)NodeType.Plan:
 			return ((Plan)n.Tag).Editing;
-		    case (3):
+		    case (int)NodeType.Observation:
 			return ((Observation)n.Tag).Editing;
-		    case (4):
+		    case (int)NodeType.ImageSet:
 			return ((Image)n.Tag).Editing;
-		    case (5):		// user tab
+		    case 5:		// user tab
 			// Unlike UpdateUI, this casts the user tab's Tag without a null check.
 			return ((User)gpUserPanel.SelectedTab.Tag).Editing;
 		}
@@ -349,25 +349,25 @@ namespace ALRINO.Scheduler
 	    
 	    set
 	    {
-		TreeNode n = (tvDB as TreeView).SelectedNode;
-		if (((object)n == null) && (tabBrowse.SelectedIndex != 5))
+		TreeNode n = tvDB.SelectedNode;
+		if ((n == null) && (tabBrowse.SelectedIndex != 5))
 		    return;
 		
 		switch (tabBrowse.SelectedIndex)
 		{
-		    case (1):
+		    case (int)NodeType.Project:
 			((Project)n.Tag).Editing = value;
 			break;
-		    case (2):
+		    case (int)NodeType.Plan:
 			((Plan)n.Tag).Editing = value;
 			break;
-		    case (3):
+		    case (int)NodeType.Observation:
 			((Observation)n.Tag).Editing = value;
 			break;
-		    case (4):
+		    case (int)NodeType.ImageSet:
 			((Image)n.Tag).Editing = value;
 			break;
-		    case (5):		// user tab
+		    case 5:		// user tab
 			((User)gpUserPanel.SelectedTab.Tag).Editing = value;
 			break;
 		}

@@ -286,10 +286,10 @@ namespace ALRINO.Scheduler {
 
             // Fill in the sky condition values.
             ArrayList lstValues = new ArrayList();
-            lstValues.Add( new NameValue("Excellent", 3) );
-            lstValues.Add( new NameValue("Good", 2));
-            lstValues.Add( new NameValue("Fair", 1));
-            lstValues.Add( new NameValue("Poor", 0));
+            lstValues.Add( new NameValue("Excellent", (int)SkyConditionValue.Excellent) );
+            lstValues.Add( new NameValue("Good", (int)SkyConditionValue.Good));
+            lstValues.Add( new NameValue("Fair", (int)SkyConditionValue.Fair));
+            lstValues.Add( new NameValue("Poor", (int)SkyConditionValue.Poor));
 
             cbSkyCondition.MaxDropDownItems = lstValues.Count;
             cbSkyCondition.DataSource = lstValues;
@@ -370,7 +370,7 @@ namespace ALRINO.Scheduler {
 
                 m_SchedulerRemoteSponsor = new RemoteSponsor();
                 m_SchedulerRemoteSponsor.RenewalTime = new TimeSpan(0, 2, 0);
-                m_SchedulerRemoteSponsor.Register((MarshalByRefObject)(object)m_ISchedulerRemote);
+                m_SchedulerRemoteSponsor.Register((MarshalByRefObject)m_ISchedulerRemote);
 
                 m_ChgEvtSink = new DBChangeEventSink();
                 m_ISchedulerRemote.OnDatabaseChange += new DatabaseChangeEventHandler(m_ChgEvtSink.RemotableChangeEvent);
@@ -393,7 +393,7 @@ namespace ALRINO.Scheduler {
                 if (m_ISchedulerRemote != null) {
                     try {
                         m_ISchedulerRemote.OnDatabaseChange -= new DatabaseChangeEventHandler(m_ChgEvtSink.RemotableChangeEvent);
-                        m_SchedulerRemoteSponsor.Unregister((MarshalByRefObject)(object)m_ISchedulerRemote);
+                        m_SchedulerRemoteSponsor.Unregister((MarshalByRefObject)m_ISchedulerRemote);
                         m_ChgEvtSponsor.Unregister(m_ChgEvtSink);
                         m_ISchedulerRemote = null;
 
@@ -492,10 +492,10 @@ namespace ALRINO.Scheduler {
                 pNode.Nodes.Clear();
                 ArrayList lstObservations = ((Plan)pNode.Tag).Observations;
                 foreach (Observation obs in lstObservations) {
-                    TreeNode oNode_ = pNode.Nodes.Add(obs.Name);
-                    oNode_.Tag = obs;
-                    SetObservationIcon(oNode_);
-                    SetObservationLabel(oNode_);
+                    TreeNode oNode = pNode.Nodes.Add(obs.Name);
+                    oNode.Tag = obs;
+                    SetObservationIcon(oNode);
+                    SetObservationLabel(oNode);
                 }
             }
 
@@ -571,7 +571,7 @@ namespace ALRINO.Scheduler {
 				tvDB_MouseDown(this, E);
 			} else {
                 m_SelectedNode.Remove();
-                tabBrowse.SelectedIndex = 0;
+                tabBrowse.SelectedIndex = (int)NodeType.Root;
 				blockerBar1.Title="ACP Scheduler";
 				tvDB.ContextMenu = null;
                 gpUserPanel.ContextMenu = null;

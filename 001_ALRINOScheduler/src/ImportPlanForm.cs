@@ -209,7 +209,7 @@ namespace ALRINO.Scheduler
     /// reset first and walk the same targets in the same order, so both passes reach the same
     /// state.
     /// </summary>
-    private bool ProcessConstraintsSttributes(ALRINO.ACP.Target tgt, bool compile)
+    private bool ProcessConstraintsAttributes(ALRINO.ACP.Target tgt, bool compile)
     {
       bool ok = true;
       bool conStart = false;
@@ -388,46 +388,46 @@ namespace ALRINO.Scheduler
       // applied to the plan, not here.
       if (m_HorizonValid)
       {
-        ((Object[])O.Constraints["Horizon"].ParamValue)[0] = m_Horizon;
+        O.Constraints["Horizon"].ParamValue[0] = m_Horizon;
       }
 
       if (m_HourAngleValid)
       {
-        ((Object[])O.Constraints["HourAngle"].ParamValue)[0] = m_HourAngleEast;
-        ((Object[])O.Constraints["HourAngle"].ParamValue)[1] = m_HourAngleWest;
+        O.Constraints["HourAngle"].ParamValue[0] = m_HourAngleEast;
+        O.Constraints["HourAngle"].ParamValue[1] = m_HourAngleWest;
       }
 
       if (m_MoonDownValid)
       {
-        ((Object[])O.Constraints["MoonDown"].ParamValue)[0] = m_MoonDown;
+        O.Constraints["MoonDown"].ParamValue[0] = m_MoonDown;
       }
 
       if (m_MoonAvoidValid)
       {
-        ((Object[])O.Constraints["MoonAvoid"].ParamValue)[0] = m_MoonAvoidDist;
-        ((Object[])O.Constraints["MoonAvoid"].ParamValue)[1] = m_MoonAvoidWidth;
+        O.Constraints["MoonAvoid"].ParamValue[0] = m_MoonAvoidDist;
+        O.Constraints["MoonAvoid"].ParamValue[1] = m_MoonAvoidWidth;
       }
 
       if (m_AirMassValid)
       {
-        ((Object[])O.Constraints["AirMass"].ParamValue)[0] = m_AirMass;
+        O.Constraints["AirMass"].ParamValue[0] = m_AirMass;
       }
 
       if (m_AirmassRangeValid)
       {
-        ((Object[])O.Constraints["AirmassRange"].ParamValue)[0] = m_AirmassHigh;
-        ((Object[])O.Constraints["AirmassRange"].ParamValue)[1] = m_AirmassLow;
+        O.Constraints["AirmassRange"].ParamValue[0] = m_AirmassHigh;
+        O.Constraints["AirmassRange"].ParamValue[1] = m_AirmassLow;
       }
 
       if (m_SkyConditionValid)
       {
-        ((Object[])O.Constraints["SkyCondition"].ParamValue)[0] = m_SkyCondition;
+        O.Constraints["SkyCondition"].ParamValue[0] = m_SkyCondition;
       }
 
       if (m_TimeRangeValid)
       {
-        ((Object[])O.Constraints["TimeRange"].ParamValue)[0] = m_TimeRangeEarly;
-        ((Object[])O.Constraints["TimeRange"].ParamValue)[1] = m_TimeRangeLate;
+        O.Constraints["TimeRange"].ParamValue[0] = m_TimeRangeEarly;
+        O.Constraints["TimeRange"].ParamValue[1] = m_TimeRangeLate;
       }
     }
 
@@ -464,7 +464,7 @@ namespace ALRINO.Scheduler
       String HelpFile = @"file://" + m_Parent.AppPath + @"\Help\ACP Scheduler Help.chm";
       HelpNavigator Page = HelpNavigator.Topic;
       Object Parameter = "ImportExport.htm#plans";
-      Help.ShowHelp((Control)this, HelpFile, Page, Parameter);
+      Help.ShowHelp(this, HelpFile, Page, Parameter);
     }
 
     // ------------------------------------
@@ -607,7 +607,7 @@ namespace ALRINO.Scheduler
             dir = tgt.Directory;
           }
 
-          if (!ProcessConstraintsSttributes(tgt, true))
+          if (!ProcessConstraintsAttributes(tgt, true))
           {
             ok = false;
             continue;
@@ -726,7 +726,7 @@ namespace ALRINO.Scheduler
             // made, so that a priority above the target reaches its plan as its other constraints
             // reach its observation. For a target with several repeats it runs once per repeat,
             // which is harmless because it only overwrites fields.
-            if (!ProcessConstraintsSttributes(tgt, false))
+            if (!ProcessConstraintsAttributes(tgt, false))
             {
               throw new ApplicationException("ASSERT: Constraint processing failed during import.");
             }
