@@ -463,7 +463,7 @@ namespace ALRINO.Scheduler
 					if(constr.Active)
 						cbSkyCondition.SelectedValue = Convert.ToInt32(constr.ParamValue[0]);
 					else
-						cbSkyCondition.SelectedValue = Convert.ToInt32(SkyConditionValue.Good);
+						cbSkyCondition.SelectedValue = (int)SkyConditionValue.Good;
 
 					lblConstraint1.Visible = false;
 					lblConstType1.Visible = false;
